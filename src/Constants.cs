@@ -91,4 +91,33 @@ namespace ViT
             public const string NONE = "none";
         }
     }
+
+    /// <summary>
+    /// 画像自動保存の設定(UC_Outputのコンボの番号)
+    /// </summary>
+    class AutoSaveSetting
+    {
+        public const int AUTOSAVE_NONE = 0;
+        public const int AUTOSAVE_ALL = 1;
+        public const int AUTOSAVE_ERROR = 2;
+
+        // 保存方法 (2は両方)
+        public const int SAVE_BINARY = 0;
+        public const int SAVE_SCREEN_SHOT = 1;
+    }
+
+    /// <summary>
+    /// パラメータ配列の番号
+    /// </summary>
+    class MyArray
+    {
+        /// <summary>
+        /// Mars.SetNormalPrmItemsの並び。開始モードのキーは無いため0番を指す
+        /// </summary>
+        public enum NORMAL
+        {
+            STARTMODE = 0,
+            PORTIMG = 16
+        }
+    }
 }

@@ -172,7 +172,7 @@ namespace ViT
 
             m_receiveImageState = "none";
             m_readmode = "none";
-            m_receiveState = CommunicationStateType.TEXT;
+            m_receiveState = Constants.ReceiveStates.TEXT;
 
 
             m_normalPrmItems = Mars.SetNormalPrmItems(m_normalPrms.Length);
@@ -280,17 +280,17 @@ namespace ViT
         {
             switch (m_receiveState)
             {
-                case CommunicationStateType.OCR_RESULT_RECEIVE:
+                case Constants.ReceiveStates.OCRRESULT:
                     ReceiveResultText(m_buffer);
                     break;
-                case CommunicationStateType.IMAGE:
+                case Constants.ReceiveStates.IMAGE:
                     ReceiveBmp_tcp(m_buffer);
                     break;
-                case CommunicationStateType.TEXT:
+                case Constants.ReceiveStates.TEXT:
                     Dispatcher.Invoke(DispatcherPriority.Normal,
                     new Action<string, Brush, bool>(DisplayLog), m_response, Brushes.Green, false);
                     break;
-                case CommunicationStateType.SETUP:
+                case Constants.ReceiveStates.SETUP:
                     SetScanerParams(m_response);
                     // Setup replies come in pieces. The waiting sender is released only once the
                     // end marker or the search string has appeared in the current chunk.
@@ -299,19 +299,19 @@ namespace ViT
                     if (!m_isCorrectResponce && !m_isFoundStr) break;
                     m_responceDone.Set();
                     break;
-                case CommunicationStateType.PRESET:
+                case Constants.ReceiveStates.PRESET:
                     ReceivePreset(m_buffer);
                     // In watch mode a preset reply goes straight on to fetch the image. With no
                     // read mode set, it releases the waiting sender instead.
-                    if (m_readmode == ReadmodeQ.WATCH)
+                    if (m_readmode == Constants.ReadModes.WATCH)
                     {
                         SendGetImage();
                         break;
                     }
-                    else if (m_readmode == ReadmodeQ.NONE)
+                    else if (m_readmode == Constants.ReadModes.NONE)
                         m_responceDone.Set();
                     break;
-                case CommunicationStateType.RESPOMCE:
+                case Constants.ReceiveStates.Responce:
                     m_isCorrectResponce = CheckResponce(m_response, m_responceText); //ACKまで読込
                     m_responceDone.Set();
                     break;
@@ -329,12 +329,12 @@ namespace ViT
         public string SendCommand(string data)
         {
             // Returns null without sending anything while a single or continuous read is running.
-            if (m_readmode != ReadmodeQ.NONE && m_readmode != ReadmodeQ.WATCH) return null;
+            if (m_readmode != Constants.ReadModes.NONE && m_readmode != Constants.ReadModes.WATCH) return null;
             m_isCorrectResponce = false;
             // The previous receive state is restored after the wait so that a running watch cycle
             // continues to route replies correctly.
             m_preReceiveState = m_receiveState;
-            m_receiveState = CommunicationStateType.RESPOMCE;
+            m_receiveState = Constants.ReceiveStates.Responce;
             m_response = "";
             m_responceText = "ACK," + data;
             SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
@@ -351,7 +351,7 @@ namespace ViT
         {
             m_isCorrectResponce = false;
             m_preReceiveState = m_receiveState;
-            m_receiveState = CommunicationStateType.RESPOMCE;
+            m_receiveState = Constants.ReceiveStates.Responce;
             m_responceText = veri;
             SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
             m_responceDone.WaitOne(1500);
@@ -382,7 +382,7 @@ namespace ViT
             m_findStr = null;
             m_isCorrectResponce = false;
             m_preReceiveState = m_receiveState;
-            m_receiveState = CommunicationStateType.SETUP; //ステータス取得コマンド
+            m_receiveState = Constants.ReceiveStates.SETUP; //ステータス取得コマンド
             m_responceText = endStr;
             SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
             m_responceDone.WaitOne(1500);
@@ -402,7 +402,7 @@ namespace ViT
             m_isFoundStr = false;
             m_isCorrectResponce = false;
             m_preReceiveState = m_receiveState;
-            m_receiveState = CommunicationStateType.SETUP;
+            m_receiveState = Constants.ReceiveStates.SETUP;
             m_responceText = endStr;
             SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
             m_responceDone.WaitOne(1500);
@@ -429,7 +429,7 @@ namespace ViT
             m_rsltOCR = null;
             m_resultText = ResultView.SetRslt(buf, m_separeta, m_receivedSize);
             
-            if (m_readmode != ReadmodeQ.NONE)
+            if (m_readmode != Constants.ReadModes.NONE)
             {
                  Dispatcher.Invoke(DispatcherPriority.Normal,
                     new Action(m_myUC.GetUCPreset.SetPresetCtrl));
@@ -811,7 +811,7 @@ namespace ViT
         /// </summary>
         public void SendGetImage()
         {
-            m_receiveState = CommunicationStateType.NONE;
+            m_receiveState = Constants.ReceiveStates.NONE;
             m_clientNumForCommunication = m_clientNumForImg;
             if (m_clientNumForCommand != m_clientNumForImg) m_receiveDone.Reset();
             // A "BR" decode result always asks for output image 0, whatever the output setting is.
@@ -827,8 +827,8 @@ namespace ViT
             SendText("MODE=1");
             SendText("i");
             SendText(m_RcvImgSize);
-            m_receiveState = CommunicationStateType.IMAGE;
-            m_receiveImageState = ImageReceivingStep.HEAD1;
+            m_receiveState = Constants.ReceiveStates.IMAGE;
+            m_receiveImageState = Constants.RcvImgState.HEAD1;
         }
         public string GetSetRcvImgSize
         {
@@ -850,7 +850,7 @@ namespace ViT
         }
         public void SendSync()
         {
-            if (m_receiveImageState != ImageReceivingStep.NONE) return;
+            if (m_receiveImageState != Constants.RcvImgState.NONE) return;
             SendStringTCP(m_objStm, "", "g", "0D", "shift-jis");
         }
         /// <summary>
@@ -858,7 +858,7 @@ namespace ViT
         /// </summary>
         public bool SendText(string data)
         {
-            if (m_receiveImageState != ImageReceivingStep.NONE) return false;
+            if (m_receiveImageState != Constants.RcvImgState.NONE) return false;
             SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
             return true;
         }
@@ -928,7 +928,7 @@ namespace ViT
             if (m_buffer == null) return;
             switch (m_receiveImageState)
             {
-                case ImageReceivingStep.FINISH:
+                case Constants.RcvImgState.FINISH:
                     Dispatcher.Invoke(DispatcherPriority.Normal, new Action<double>(SetProgressValue), 0);
                     // The pixels are rotated by 180 degrees first and then reversed. Swapping
                     // these two steps changes the orientation of the displayed image.
@@ -937,17 +937,17 @@ namespace ViT
                     m_myUC.GetUCImage.SetIsLoadImage = true;
                     Dispatcher.Invoke(DispatcherPriority.Normal,new Action(Postprocess));
                     break;
-                case ImageReceivingStep.HEAD1:
+                case Constants.RcvImgState.HEAD1:
                     m_BufIndex = MyCommon.GetTargetIndexInBytes(m_buffer, IMG);
                     // The header search must find the IMG marker at index 4. Any other position
                     // leaves the state at HEAD1 and waits for the next chunk.
                     if (m_BufIndex == 4)
                     {
-                        m_receiveImageState = ImageReceivingStep.HEAD2;
+                        m_receiveImageState = Constants.RcvImgState.HEAD2;
                         m_srcindex = 0;
                     }
                     break;
-                case ImageReceivingStep.HEAD2:
+                case Constants.RcvImgState.HEAD2:
                     // Checks bytes 1 and 2 of the chunk that follows the marker. If they do not
                     // match, the image state goes back to NONE, which lets SendText and SendSync
                     // send again.
@@ -966,7 +966,7 @@ namespace ViT
                         // = 2307840, so the transfer goes ahead.
                         if (StateObject.BufferSize * m_packetSum > m_srcArray.Length)
                         {
-                            m_receiveImageState = ImageReceivingStep.NONE;
+                            m_receiveImageState = Constants.RcvImgState.NONE;
                             break;
                         }
                         // The first chunk holds the bitmap header and is stored as received, so
@@ -974,14 +974,14 @@ namespace ViT
                         // m_srcArray.
                         Array.Copy(m_buffer, 0, m_srcArray, 0, m_receivedSize);
                         m_srcindex += m_receivedSize;
-                        m_receiveImageState = ImageReceivingStep.IMAGE_DATA;
+                        m_receiveImageState = Constants.RcvImgState.IMAGEDATA;
                     }
                     else
                     {
-                        m_receiveImageState = ImageReceivingStep.NONE;
+                        m_receiveImageState = Constants.RcvImgState.NONE;
                     }
                     break;
-                case ImageReceivingStep.IMAGE_DATA:
+                case Constants.RcvImgState.IMAGEDATA:
                     // Clamps the copy to the space left in m_srcArray, so a chunk larger than the
                     // remaining room cannot run past its end. The result is never negative.
                     int copySize = Math.Min(m_receivedSize, m_srcArray.Length - m_srcindex);
@@ -994,14 +994,14 @@ namespace ViT
                     if (m_srcindex >= m_srcArray.Length)
                     {
                         m_imgArray = Mars.GetImgData(m_srcArray, m_headerLength);
-                        m_receiveImageState = ImageReceivingStep.FINISH;
+                        m_receiveImageState = Constants.RcvImgState.FINISH;
                         ReceiveBmp_tcp(bytes);
                         break;
                     }
                     if (m_srcindex >= StateObject.BufferSize * m_packetSum)
                     {
                         m_imgArray = Mars.GetImgData(m_srcArray, m_headerLength);
-                        m_receiveImageState = ImageReceivingStep.FINISH;
+                        m_receiveImageState = Constants.RcvImgState.FINISH;
                         ReceiveBmp_tcp(bytes);
                         break;
                     }
@@ -1078,7 +1078,7 @@ namespace ViT
             m_gridPt = grid_main.PointToScreen(new Point(0, 0));
             RenewResultImage(m_imgArray, 1);
             m_clientNumForCommunication = m_clientNumForCommand;
-            m_receiveImageState = ImageReceivingStep.NONE;
+            m_receiveImageState = Constants.RcvImgState.NONE;
             DrawRectAndText();
             m_viewImgSizeRatio = GetUC.GetUCOutput.GetImgRatio;
             
@@ -1087,14 +1087,14 @@ namespace ViT
             // skipped.
             if (GetUC.GetUCPreset.GetSetIsPreset)
             {
-                if (m_readmode == ReadmodeQ.WATCH)
+                if (m_readmode == Constants.ReadModes.WATCH)
                 {
-                    m_receiveState = CommunicationStateType.PRESET;
+                    m_receiveState = Constants.ReceiveStates.PRESET;
                     return;
                 }
                 else
                 {
-                    m_receiveState = CommunicationStateType.NONE;
+                    m_receiveState = Constants.ReceiveStates.NONE;
                     GetUC.GetUCPreset.GetSetIsPreset = false;
                     return;
                 }
@@ -1212,26 +1212,26 @@ namespace ViT
             {
                 Dispatcher.Invoke(DispatcherPriority.Normal,
                     new Action<string>(SetCommentTxt), "NGのため撮像を停止しました");
-                mode = ReadmodeQ.NONE;
+                mode = Constants.ReadModes.NONE;
             }
             switch (mode)
             {
-                case ReadmodeQ.SINGLE:
-                    m_readmode = ReadmodeQ.NONE;
-                    m_receiveState = CommunicationStateType.NONE;
+                case Constants.ReadModes.SINGLE:
+                    m_readmode = Constants.ReadModes.NONE;
+                    m_receiveState = Constants.ReceiveStates.NONE;
                     CheckTestmode(false);
                     Dispatcher.Invoke(DispatcherPriority.Normal,
                          new Action<string>(m_myUC.GetUCStart.ReadAndChangeBtns), m_readmode);
                     break;
-                case ReadmodeQ.CONTINUE:
+                case Constants.ReadModes.CONTINUE:
                     ReadAction(mode);
                     break;
-                case ReadmodeQ.WATCH:
+                case Constants.ReadModes.WATCH:
                     ReadAction(mode);
                     break;
                 default:
-                    m_readmode = ReadmodeQ.NONE;
-                    m_receiveState = CommunicationStateType.NONE;
+                    m_readmode = Constants.ReadModes.NONE;
+                    m_receiveState = Constants.ReceiveStates.NONE;
                     Dispatcher.Invoke(DispatcherPriority.Normal,
                           new Action<string>(m_myUC.GetUCStart.ReadAndChangeBtns), m_readmode);
                     break;
@@ -1244,7 +1244,7 @@ namespace ViT
         public void CheckTestmode(bool isTestmode)
         {
             string preReadmode = m_readmode;
-            m_readmode = ReadmodeQ.NONE;
+            m_readmode = Constants.ReadModes.NONE;
             if (isTestmode)
             {
                 SendCommand("DOUT1=0");
@@ -1369,9 +1369,9 @@ namespace ViT
         /// </summary>
         public void CheangeWatchTopNone()
         {
-            if (m_readmode == ReadmodeQ.WATCH)
+            if (m_readmode == Constants.ReadModes.WATCH)
             {
-                m_readmode = ReadmodeQ.NONE;
+                m_readmode = Constants.ReadModes.NONE;
                 m_myUC.GetUCStart.ReadAndChangeBtns(m_readmode);
 
                 var Win = new Notice(this);
@@ -1415,11 +1415,11 @@ namespace ViT
         private void SingleTrigger()
         {
             // F5 and the camera image only trigger a read when idle and connected.
-            if (m_readmode != ReadmodeQ.NONE) return;
+            if (m_readmode != Constants.ReadModes.NONE) return;
             if (!this.m_isDisconnect[0])
             {
                 m_myUC.GetUCStart.GetProductList();
-                m_myUC.GetUCStart.ReadAction(ReadmodeQ.SINGLE);
+                m_myUC.GetUCStart.ReadAction(Constants.ReadModes.SINGLE);
 
             }
         }
@@ -1521,7 +1521,7 @@ namespace ViT
         }
         public bool CheckRecevingImage()
         {
-            if (m_receiveImageState != ImageReceivingStep.NONE)
+            if (m_receiveImageState != Constants.RcvImgState.NONE)
             {
                 MessageBox.Show("画像受信中のため操作出来ません", "警告", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return true;
@@ -1620,7 +1620,7 @@ namespace ViT
             // A refused setup disconnects again.
             if (m_client[0] != null)
             {
-                m_receiveState = CommunicationStateType.SETUP;
+                m_receiveState = Constants.ReceiveStates.SETUP;
                 GetScnrAllPrms();
 
                 if (SendIniParamSetup(true))
@@ -1684,7 +1684,7 @@ namespace ViT
         public bool SendIniParamSetup(bool isConnect)
         {
             bool isSuccess = true;
-            m_receiveState = CommunicationStateType.SETUP;
+            m_receiveState = Constants.ReceiveStates.SETUP;
             string command;
             if (isConnect)
             {
@@ -1968,11 +1968,11 @@ namespace ViT
         /// </summary>
         public void ReadAction(string mode)
         {
-            if (mode != ReadmodeQ.WATCH)
+            if (mode != Constants.ReadModes.WATCH)
             {
                 SendStringTCP(m_objStm, "", "g", "0D", "shift-jis");
             }
-            GetSetReceiveState = CommunicationStateType.OCR_RESULT_RECEIVE;
+            GetSetReceiveState = Constants.ReceiveStates.OCRRESULT;
             m_readmode = mode;
         }
 

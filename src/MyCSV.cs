@@ -149,6 +149,18 @@ namespace ViT
         }
 
         /// <summary>
+        /// 改行コードとNULL文字を削除して、区切り文字で分割する(空の要素も残す)
+        /// </summary>
+        /// <param name="text">1行の文字列</param>
+        /// <param name="separator">区切り文字</param>
+        /// <returns>分割した文字列</returns>
+        public static string[] SeparateString(string text, string separator)
+        {
+            string line = text.Replace("\r", "").Replace("\n", "").Replace("\0", "");
+            return line.Split(new string[] { separator }, System.StringSplitOptions.None);
+        }
+
+        /// <summary>
         /// NULLを削除して戻す
         /// </summary>
         /// <param name="inStr">入力文字列</param>

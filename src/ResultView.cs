@@ -20,6 +20,23 @@ namespace ViT
         private MainWindow m_main;
 
         /// <summary>
+        /// SetRsltが返す結果配列の並び
+        /// </summary>
+        public enum ResultIndex
+        {
+            DECODE_SYMBOL = 0,
+            READ_AREA1 = 1,
+            READ_AREA2 = 2,
+            READ_AREA3 = 3,
+            READ_AREA4 = 4,
+            VERIFICATION = 5,
+            VALUATION = 6,
+            JUDGE = 7,
+            PASS_COUNTER = 8,
+            ERROR_COUNTER = 9
+        }
+
+        /// <summary>
         /// Numeric grades 4 to 0 map to letter grades A to F. Any other string gives "-".
         /// </summary>
         public static string ConvertNumToEng(string numberStr)

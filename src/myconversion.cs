@@ -78,7 +78,7 @@ namespace ViT
         /// <param name="str"></param>
         /// <param name="isReverse">判定を逆転するか</param>
         /// <returns>bool型に直して返す</returns>
-        public static bool StrToBool(string str, bool isReverse)
+        public static bool StrToBool(string str, bool isReverse = false)
         {
             bool out_val = true;
 

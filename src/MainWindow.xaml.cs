@@ -124,6 +124,7 @@ namespace ViT
 
         //ウインドウ処理
         LoginForm m_loginWindow;
+        bool m_isAccountChecked;
         private string m_RcvImgSize = "o1";
         bool m_isOCRmode;
         public class StateObject
@@ -1567,7 +1568,7 @@ namespace ViT
             IEnumerable<XElement> option = from p in inputXel.Elements("Option") select p;
             foreach (XElement xe in option)
             {
-                bool IsAccountChecked = MyConversion.StrToBool(xe.Element("Account").Value, false);
+                m_isAccountChecked = MyConversion.StrToBool(xe.Element("Account").Value, false);
             }
         }
         /// <summary>
@@ -1610,6 +1611,11 @@ namespace ViT
         {
             string str = "Setup.xml";
             ImportXml(str);
+            if (m_isAccountChecked && !OpenLogin())
+            {
+                Close();
+                return;
+            }
             if (m_myUC.GetUCConnect.checkAutoConnect.IsChecked.Value)
             {
                 m_myUC.GetUCConnect.StartConnection();

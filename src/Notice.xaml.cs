@@ -21,7 +21,7 @@ namespace ViT
             
         }
         /// <summary>
-        /// Write-only. Nothing in this class reads the stored text back.
+        /// Window_Loaded shows the stored text.
         /// </summary>
         public String SetContents
         {
@@ -31,7 +31,7 @@ namespace ViT
         
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            
+            label2.Content = new TextBlock { Text = m_contents, TextWrapping = TextWrapping.Wrap };
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)

@@ -357,6 +357,10 @@ namespace ViT
         /// </summary>
         public void SetDrawRect(Point[] fpts, Point[] lpts)
         {
+            if (imgMain.Source == null)
+            {
+                return;
+            }
             // Source pixels are scaled to on-screen size separately per axis. rectReadArea is used
             // as scratch, and DrawReadAreas copies it into overlay i.
             double ratio = imgMain.ActualWidth / imgMain.Source.Width;

@@ -249,7 +249,7 @@ namespace ViT
             }
             else if (rcvImgSize == "o4")
             {
-                size = 0.175;
+                size = 0.125;
             }
 
             // ヘッダーを含まないデータをコピーする
@@ -266,7 +266,7 @@ namespace ViT
             }
 
             // The pixel count scales both sides by size, plus 1078 bytes. For "o2": 960 * 600 +
-            // 1078 = 577078. For "o4" the factor is 0.175: 336 * 210 + 1078 = 71638. For "o1" the
+            // 1078 = 577078. For "o4" the factor is 0.125: 240 * 150 + 1078 = 37078. For "o1" the
             // result is 2305078, which still fits in the 2306037-byte workImg, so the copy below
             // stays in range. The cast truncates any fraction. Bytes not filled from source stay
             // zero.

@@ -1587,11 +1587,13 @@ namespace ViT
 
         private void SetupRegularExpression_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            m_main.SetRegularExpression = "";
             window = new RegularExpression(m_main);
             window.ShowDialog();
 
-            // An empty result leaves the current pattern unchanged. The row is written directly so
-            // the dialog result is stored even if no change event fires.
+            // Only OK sets a result; an empty one (Cancel) leaves the current pattern unchanged.
+            // The row is written directly so the dialog result is stored even if no change event
+            // fires.
             if (m_main.GetRegularExpression.Length > 0)
             {
                 cmbExpression.Text = m_main.GetRegularExpression;

@@ -217,10 +217,14 @@ namespace ViT
         //読み込み処理とボタン状態の切り替え
         public void ReadAndChangeBtns(string mode)
         {
-            // Pressing a mode button while idle starts that mode. Pressing it while a read is
-            // running stops it instead.
+            // Pressing a mode button while idle starts that mode once the pre-read checks pass.
+            // Pressing it while a read is running stops it instead.
             if (m_main.GetSetReadMode == "none" && mode != "none")
             {
+                if (!m_main.CheckuCOMFROM() || !m_main.CheckDictionary() || !CheckPreRead(mode))
+                {
+                    return;
+                }
                 m_main.GetReadAreas();
                 ModeProcess(mode);
             }

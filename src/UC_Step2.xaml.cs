@@ -24,7 +24,7 @@ namespace ViT
             m_main = main;
             m_ucStartup = startup;
             InitializeComponent();
-            m_isAreasVisibilty = new bool[5];
+            m_isAreasVisibilty = new bool[6];
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace ViT
                 tmp = m_main.GetUC.GetUCImage.GetSetReadArea;
                 int width = (int)(tmp[1].X - tmp[0].X) / 2;//リーダ設定のリージョン
                 int height = (int)(tmp[1].Y - tmp[0].Y) / 2;// リージョン補正可能領域
-                Point center = new Point(width / 2 + tmp[0].X, height / 2 + tmp[0].Y);
+                Point center = new Point(width + tmp[0].X, height + tmp[0].Y);
                 m_startupParams[5] = "OCRBASE=" + center.X + "," + center.Y + "," + width + "," + height + ",,0.0";
                 m_ucStartup.GetSetStartupParams = m_startupParams;
                 m_isAreasVisibilty[0] = false;

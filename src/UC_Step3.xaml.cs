@@ -14,9 +14,10 @@ namespace ViT
         private UC_Startup m_ucStartup;
 
         /// <summary>
-        /// Indexed by area number 1 to 4, so slot 0 is never set.
+        /// Indexed by area number 1 to 4, so slot 0 is never set. UC_Image keeps six flags, the last
+        /// for its pen frame.
         /// </summary>
-        private bool[] m_isAreasVisibilty = new bool[ 5 ];
+        private bool[] m_isAreasVisibilty = new bool[ 6 ];
 
         private int m_DrawNum = 0;
 

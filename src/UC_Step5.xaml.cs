@@ -31,7 +31,7 @@ namespace ViT
 
         private void imgNext_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            m_startup.SetContents(5);
+            m_startup.SetContents(6);
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace ViT
         /// <param name="e">イベント</param>
         private void imgPre_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            m_startup.SetContents(6);
+            m_startup.SetContents(5);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace ViT
         /// <param name="e">イベント</param>
         private void imgNext_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            m_startup.SetContents(8);
+            m_startup.SetContents(7);
         }
     }
 }

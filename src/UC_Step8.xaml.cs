@@ -21,8 +21,9 @@ namespace ViT
 
         private void imgPre_MouseLeftButtonUp( object sender, MouseButtonEventArgs e )
         {
-            // This is the last page (8 / 8): Back returns to page 7 and Next does nothing.
-            m_startup.SetContents( 7 );
+            // This is the last page (8 / 8): Back returns to wizard position 6 (UC_Step7) and Next
+            // does nothing.
+            m_startup.SetContents( 6 );
         }
 
         private void imgNext_MouseLeftButtonUp( object sender, MouseButtonEventArgs e )

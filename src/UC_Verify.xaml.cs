@@ -333,9 +333,11 @@ namespace ViT
             {
                 // No zero padding, so 09:05:03 is logged as "9時5分3秒".
                 string logTime = DateTime.Now.Hour.ToString() + "時" + DateTime.Now.Minute.ToString() + "分" + DateTime.Now.Second.ToString() + "秒";
-                // Sending, logging and the success message happen only when the log file can be
-                // created; the method still returns true because the user confirmed.
-                if (WriteText.CreateFile(m_main.GetLogFilePath, false, "ログファイル"))
+                // The line goes to the result log of the last read. Before any read there is no log
+                // yet and the presets are sent without it; a log that can't be created stops the
+                // send. The method still returns true because the user confirmed.
+                string logFile = m_main.GetUC.GetUCStart.GetFileName;
+                if (logFile == null || WriteText.CreateFile(logFile, false, "ログファイル"))
                 {
                     m_main.GetSetReceiveState = "ocrresult";
                     m_main.ChangeExpenderEnable(true);
@@ -346,7 +348,7 @@ namespace ViT
                     // radio buttons.
                     SendParams();
                     GetCtrlParams();
-                    WriteText.WriteString(m_main.GetLogFilePath, "プリセット登録," + txtReadArea1.Text + "," + txtReadArea2.Text + "," + txtReadArea3.Text + "," + txtReadArea4.Text + "\r\n", logTime);
+                    if (logFile != null) WriteText.WriteString(logFile, "プリセット登録," + txtReadArea1.Text + "," + txtReadArea2.Text + "," + txtReadArea3.Text + "," + txtReadArea4.Text + "\r\n", logTime);
                     m_isPreset = false;
                     System.Windows.Forms.MessageBox.Show("設定をスキャナに送信しました", "確認", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.None, System.Windows.Forms.MessageBoxDefaultButton.Button2);
                     lblWarining.Visibility = Visibility.Hidden;

@@ -345,10 +345,10 @@ namespace ViT
                 m_isSaveImageToPathSameAsLog = true;
                 txtSaveImgLocation.IsEnabled = false;
                 rectSaveImgFolder.Cursor = Cursors.Arrow;
-                // When sharing the log location, the image path comes from the log text plus the
-                // current time, not from the image text box. A later edit of the log path
+                // When sharing the log location, the image path is the dated log folder that
+                // UC_Start.WriteLog uses, not the image text box. A later edit of the log path
                 // recomputes it.
-                m_saveImagePath = WriteText.AddNowTime(txtSaveLogLocation.Text);
+                m_saveImagePath = WriteText.AddNowTime(MyCheck.directoryConsistency(txtSaveLogLocation.Text));
                 return;
             }
             m_isSaveImageToPathSameAsLog = false;

@@ -24,5 +24,15 @@ namespace ViT.Tests
             Assert.Equal("100,200,300,400", ocr[6]);
             Assert.Equal("omc", ocr[48]);
         }
+
+        [Theory]
+        [InlineData("o1", 1920 * 1200 + 1078)]
+        [InlineData("o2", 960 * 600 + 1078)]
+        [InlineData("o3", 480 * 300 + 1078)]
+        [InlineData("o4", 240 * 150 + 1078)]
+        public void GetBitmapLengthFollowsImageSize(string size, int length)
+        {
+            Assert.Equal(length, Mars.GetBitmap(new byte[2304000 + 3840], size).Length);
+        }
     }
 }

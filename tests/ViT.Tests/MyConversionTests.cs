@@ -16,5 +16,22 @@ namespace ViT.Tests
             Assert.Equal(command, sent.Take(command.Length));
             Assert.Equal(0x0D, sent[sent.Length - 1]);
         }
+
+        [Fact]
+        public void ConvertSendDataReadsOtherTypesAsHexPairs()
+        {
+            Assert.Equal(new byte[] { 0x02, 0x41, 0x1F, 0x0D }, MyConversion.ConvertSendData("02", "411f", "0D", "hex"));
+        }
+
+        [Fact]
+        public void StrToBoolAcceptsTrueTextsAndReversesOnRequest()
+        {
+            Assert.True(MyConversion.StrToBool("True"));
+            Assert.True(MyConversion.StrToBool("1"));
+            Assert.False(MyConversion.StrToBool("False"));
+            Assert.False(MyConversion.StrToBool(null));
+            Assert.False(MyConversion.StrToBool("true", true));
+            Assert.True(MyConversion.StrToBool("0", true));
+        }
     }
 }

@@ -1,0 +1,42 @@
+using System.Windows;
+using Xunit;
+
+namespace ViT.Tests
+{
+    public class ImageProcessingTests
+    {
+        [Fact]
+        public void RotateThenReverseFlipsTheRowsAsMainWindowShowsThem()
+        {
+            byte[] image = { 1, 2, 3, 4, 5, 6 };
+
+            image = ImageProcessing.RotateBytes(image, 3, 2, 180);
+            image = ImageProcessing.ReverseImageArray(image, 3, 2);
+
+            Assert.Equal(new byte[] { 4, 5, 6, 1, 2, 3 }, image);
+        }
+
+        [Fact]
+        public void InvertThenDarkThresholdMarksBrightTextOnly()
+        {
+            byte[] image = new byte[25];
+            for (int i = 0; i < image.Length; i++)
+            {
+                image[i] = 55;
+            }
+            image[12] = 255;
+            Size size = new Size(5, 5);
+            Size mask = new Size(3, 3);
+
+            Assert.Equal(new byte[25], ImageProcessing.varThreshold(image, new Point(0, 0), size, size, mask, 0.7, 2.0, "dark"));
+
+            byte[] inverted = ImageProcessing.invert(image);
+            Assert.Equal(200, inverted[0]);
+            Assert.Equal(0, inverted[12]);
+
+            byte[] marked = ImageProcessing.varThreshold(inverted, new Point(0, 0), size, size, mask, 0.7, 2.0, "dark");
+            Assert.Equal(255, marked[12]);
+            Assert.Equal(24, System.Array.FindAll(marked, b => b == 0).Length);
+        }
+    }
+}

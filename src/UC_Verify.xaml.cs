@@ -348,7 +348,10 @@ namespace ViT
                     // radio buttons.
                     SendParams();
                     GetCtrlParams();
-                    if (logFile != null) WriteText.WriteString(logFile, "プリセット登録," + txtReadArea1.Text + "," + txtReadArea2.Text + "," + txtReadArea3.Text + "," + txtReadArea4.Text + "\r\n", logTime);
+                    if (logFile != null)
+                    {
+                        WriteText.WriteString(logFile, "プリセット登録," + txtReadArea1.Text + "," + txtReadArea2.Text + "," + txtReadArea3.Text + "," + txtReadArea4.Text + "\r\n", logTime);
+                    }
                     m_isPreset = false;
                     System.Windows.Forms.MessageBox.Show("設定をスキャナに送信しました", "確認", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.None, System.Windows.Forms.MessageBoxDefaultButton.Button2);
                     lblWarining.Visibility = Visibility.Hidden;

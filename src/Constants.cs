@@ -112,7 +112,7 @@ namespace ViT
     class MyArray
     {
         /// <summary>
-        /// Mars.SetNormalPrmItemsの並び。開始モードのキーは無いため0番を指す
+        /// Mars.SetNormalPrmItemsの並び。開始モードは0番のCOMFROM
         /// </summary>
         public enum NORMAL
         {

@@ -41,16 +41,22 @@ namespace ViT
 
             int siX = width - 1;
             int siY = height - 1;
+            double cX = (width - 1) / 2.0;
+            double cY = (height - 1) / 2.0;
 
-            // Each output byte (i, j) takes the source byte (width-1-i, height-1-j), one byte per
-            // pixel. For width 4 and height 2, output index 0 takes source index 7.
+            // Each output byte (i, j) takes the source byte turned by the angle about the centre,
+            // one byte per pixel; a source outside the image leaves white. At 180 degrees output
+            // index 0 of a 4 x 2 image takes source index 7.
             for (int j = 0; j < height; j++)
             {
-                siY = height - 1 - j;
                 for (int i = 0; i < width; i++)
                 {
-                    siX = width - 1 - i;
-                    outBytes[i + j * width] = byteArray[siX + siY * width];
+                    siX = (int)Math.Round((i - cX) * Math.Cos(radian) - (j - cY) * Math.Sin(radian) + cX);
+                    siY = (int)Math.Round((i - cX) * Math.Sin(radian) + (j - cY) * Math.Cos(radian) + cY);
+                    if (siX >= 0 && siX < width && siY >= 0 && siY < height)
+                    {
+                        outBytes[i + j * width] = byteArray[siX + siY * width];
+                    }
                 }
             }
             return outBytes;
@@ -80,7 +86,7 @@ namespace ViT
 
             while (id < buffer.Length)
             {
-                int kpixel = buffer[i];
+                int kpixel = buffer[id];
                 if (kpixel > 0) //黒
                 {
                     if (foundflg == false)
@@ -101,12 +107,13 @@ namespace ViT
                         newarray[i] = id;
                         label[i] = foundcount;
                         table[foundcount] = foundcount;
-                        subMethod.checkLabels(newarray, imgSize.Width, (i - 1), label, table);
+                        table = subMethod.checkLabels(newarray, imgSize.Width, (i - 1), label, table);
                         i++;
                         foundcount++;
 
                     }
                 }
+                id++;
             }
 
             return label;
@@ -139,7 +146,7 @@ namespace ViT
         /// <param name="maskSize">マスクサイズ（w,h）</param>
         /// <param name="scale">乗数</param>
         /// <param name="absThreshold">しきい値</param>
-        /// <param name="lightDark">明部と暗部のしきい値判断のどっちか`light`（明部）`dark`（暗部）`equal`（指定の値より小さいの値は黒）`not_equal`（指定の値の範囲外は黒）</param>
+        /// <param name="lightDark">明部と暗部のしきい値判断のどっちか`light`（明部）`dark`（暗部）`equal`（指定の値より小さいの値は黒）`not_equal`（指定の値の範囲外は白）</param>
         /// <returns></returns>
         public static byte[] varThreshold(byte[] buffer, System.Windows.Point startPt, Size imgSize, Size areaSize, Size maskSize, double scale, double absThreshold, string lightDark)
         {
@@ -163,17 +170,14 @@ namespace ViT
             {
                 maxY = (int)imgSize.Height;
             }
-            // Both loops stop at max-1, so the last row and last column of the window keep the
-            // initial black.
-            for (int y = (int)startPt.Y; y < maxY - 1; y++)
+            for (int y = (int)startPt.Y; y < maxY; y++)
             {
-                for (int x = (int)startPt.X; x < maxX - 1; x++)
+                for (int x = (int)startPt.X; x < maxX; x++)
                 {
                     //1pxずつ計算
                     i = x + y * (int)imgSize.Width;
                     // Mean and deviation come from the mask centred on pixel i. Cells outside the
-                    // buffer are skipped, but cells past a row's left or right edge wrap into the
-                    // neighbouring row.
+                    // buffer or past a row's left or right edge are skipped.
                     average = subMethod.Average(buffer, i, (int)maskSize.Width, (int)maskSize.Height, (int)imgSize.Width);
                     deviation = subMethod.StandardDeviation(buffer, i, (int)maskSize.Width, (int)maskSize.Height, (int)imgSize.Width, average);
                     //変動しきい値計算
@@ -213,7 +217,7 @@ namespace ViT
                                 break;
                         case "not_equal":
                             if ((buffer[i] < average - th)
-                                && (buffer[i] > average + th))
+                                || (buffer[i] > average + th))
                             {
                                 data = 0xFF; //白
                             }
@@ -245,16 +249,15 @@ namespace ViT
                 for (int k = (-maskWidth / 2); k <= (maskWidth / 2); k++)
                 {
                     i = focusPoint + k + j * imgWidth;
-                    if ((i < buffer.Length) && (i >= 0)) //バッファがオーバーしたら加算しない
+                    if ((i < buffer.Length) && (i >= 0) //バッファがオーバーしたら加算しない
+                        && (focusPoint % imgWidth + k >= 0) && (focusPoint % imgWidth + k < imgWidth))
                     {
                         sum += buffer[i];
                         divisor++;
                     }
                 }
             }
-            // sum and divisor are both int, so the quotient is truncated before it becomes a
-            // double. For example, 10/4 gives 2.0.
-            average = sum / divisor;
+            average = (double)sum / divisor;
             return average;
         }
         public static double StandardDeviation(byte[] buffer, int focusPoint, int maskWidth, int maskHeight, int imgWidth, double average)
@@ -269,7 +272,8 @@ namespace ViT
                 for (int k = (-maskWidth / 2); k <= (maskWidth / 2); k++)
                 {
                     i = focusPoint + k + j * imgWidth;
-                    if ((i < buffer.Length) && (i >= 0)) //バッファがオーバーしたら加算しない
+                    if ((i < buffer.Length) && (i >= 0) //バッファがオーバーしたら加算しない
+                        && (focusPoint % imgWidth + k >= 0) && (focusPoint % imgWidth + k < imgWidth))
                     {
                         double tmp = buffer[i] - average;
                         sum += tmp * tmp;
@@ -303,7 +307,7 @@ namespace ViT
             if (baseY == 0)
             {
                 // On the top row the caller's table is returned as-is. On other rows a copy is
-                // returned, so table itself is left unchanged.
+                // returned, which the caller keeps in place of its table.
                 return table;
             }
             int checkIndex = (int)((baseY - 1) * imgWidth);

@@ -52,6 +52,7 @@ namespace ViT
             int maxLength = 0;
             for (int i = 0; i < results.Length; i++)
             {
+                results[i] = results[i].Replace("\0", "");
                 // The strict comparison keeps the first index when lengths tie, and leaves index 0
                 // when the array is empty.
                 if (maxLength < results[i].Length)
@@ -77,10 +78,6 @@ namespace ViT
             double rectTopTxtSt = image.Source.Height - (fontSize * 5.3);
             //描画起点Point
             double sX = 30 * ratio;
-
-            // Only the longest entry has NUL characters stripped, and this happens after its
-            // length was measured, so the width still counts them.
-            results[maxLengthNo] = results[maxLengthNo].Replace("\0", "");
 
             //文字列が領域長さを超えないよう補正
             if (rectWidth > image.Source.Width)
@@ -176,10 +173,8 @@ namespace ViT
                 desWidth = (int)Math.Ceiling((double)(image.Source.Width) / gridWidth);
                 for (int i = 1; i < desWidth; i++)
                 {
-                    // Returning here exits the whole method, so image.Source is not replaced and
-                    // the grid is not shown.
                     if (i * gridWidth > image.Source.Width - 1)
-                        return;
+                        break;
                     context.DrawLine(pen, new System.Windows.Point(i * gridWidth, 0), new System.Windows.Point(i * gridWidth, image.Source.Height - 1));
                 }
                 // Horizontal lines run the full width, while vertical lines stop one pixel short
@@ -188,7 +183,7 @@ namespace ViT
                 for (int i = 1; i < desHeight; i++)
                 {
                     if (i * gridWidth > image.Source.Height - 1)
-                        return;
+                        break;
                     context.DrawLine(pen, new System.Windows.Point(0, i * gridWidth), new System.Windows.Point(image.Source.Width, i * gridWidth));
                 }
             }
@@ -202,10 +197,8 @@ namespace ViT
             DrawingGroup backing = new DrawingGroup();
             using (DrawingContext context = backing.Open())
             {
-                context.DrawImage(image.Source, new Rect(0, 0, image.Source.Width, image.Source.Height));
-                // The rotation is pushed after the image has been drawn and nothing is drawn after
-                // it, so the output holds the image as it was.
                 context.PushTransform(new System.Windows.Media.RotateTransform(90, 600, 600));
+                context.DrawImage(image.Source, new Rect(0, 0, image.Source.Width, image.Source.Height));
             }
             image.Source = new DrawingImage(backing);
         }

@@ -88,20 +88,17 @@ namespace ViT
             Assembly myAssembly = Assembly.GetExecutingAssembly();
             // GetManifestResourceStream returns null for an unknown name, and reading Length would
             // then throw.
-            Stream stream = myAssembly.GetManifestResourceStream(path);
-            StringReader sr = new StringReader(path);
-            // The buffer is sized at half the stream length, but it is filled from the characters
-            // of the path string, one byte each. The loop therefore overruns when the path is
-            // longer than that size, and Convert.ToByte throws on any character above 255.
-            resorceBoder = new Byte[(int)(stream.Length/2)];
-            int i = 0;
-            while (sr.Peek() > -1)
+            using (Stream stream = myAssembly.GetManifestResourceStream(path))
             {
-                resorceBoder[i]= Convert.ToByte(sr.Read());
-                i++;
+                resorceBoder = new Byte[(int)stream.Length];
+                int i = 0;
+                int b;
+                while ((b = stream.ReadByte()) > -1)
+                {
+                    resorceBoder[i] = (Byte)b;
+                    i++;
+                }
             }
-            stream.Close();
-            sr.Close();
             return resorceBoder;
         }
 
@@ -116,7 +113,7 @@ namespace ViT
             BitmapEncoder enc;
             System.Drawing.Imaging.ImageFormat img;
             // Width and height are capped at 1920 × 1200 before use; the Gray8 buffer is read with
-            // a stride equal to the capped width.
+            // a stride equal to the source width, so a wider source is cut at the right.
             int width = (int)source.Width;
             int height = (int)source.Height;
             List<System.Windows.Media.Color> colorPaletteList = new List<System.Windows.Media.Color>();
@@ -140,7 +137,7 @@ namespace ViT
             {
                 lpsrc = BitmapSource.Create(width, height,
                                                       96, 96, System.Windows.Media.PixelFormats.Gray8,
-                                                      null, rcvData, width);
+                                                      null, rcvData, (int)source.Width);
             }
             else
             {
@@ -270,6 +267,7 @@ namespace ViT
             // The returned list starts as a copy of the input so that its positions can be
             // overwritten in sorted order.
             List<FileInfo> returnlist = new List<FileInfo>(filelist);
+            bool[] taken = new bool[filelist.Count];
             int keywordYear = 0;
             int keywordMonth = 0;
             int keywordDay = 0;
@@ -324,12 +322,12 @@ namespace ViT
             //日時値でソートされるようにFileInfo listを返す
             for (int i = 0; i < filelist.Count; i++)
             {
-                // Two files with equal keys both map to the first file that matches, so one file
-                // can appear twice in the result while another is dropped.
+                // Files with equal keys keep their order; each file is placed once.
                 for (int j = 0; j < filelist.Count; j++)
                 {
-                    if (filedoubledayssort[i] == filedoubledays[j])
+                    if (filedoubledayssort[i] == filedoubledays[j] && !taken[j])
                     {
+                        taken[j] = true;
                         returnlist[i] = filelist[j];
                         break;
                     }

@@ -79,11 +79,6 @@ namespace ViT
                     regularExpression += @"/";
                 }
 
-                if( checkHyphen.IsChecked == true )
-                {
-                    regularExpression += @"-";
-                }
-
                 if( checkDoller.IsChecked == true )
                 {
                     regularExpression += @"$";
@@ -98,6 +93,12 @@ namespace ViT
                 {
                     regularExpression += this.txtOther.Text;
                 }
+
+                // The hyphen goes last, where it is a plain character and forms no range.
+                if( checkHyphen.IsChecked == true )
+                {
+                    regularExpression += @"-";
+                }
                 regularExpression += "]";
             }
 
@@ -108,8 +109,8 @@ namespace ViT
             }
 
             // A count above 1 adds a quantifier, for example "[0-9]" with 3 becomes "[0-9]{3}". A
-            // count of 1 adds no quantifier.
-            if( Int32.Parse( txtAdjustNum.Text ) > 1 )
+            // count of 1, or "指定なし", adds no quantifier.
+            if( NotSpecified.IsChecked != true && Int32.Parse( txtAdjustNum.Text ) > 1 )
             {
                 string addNum = "{" + this.txtAdjustNum.Text + "}";
 

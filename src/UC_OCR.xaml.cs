@@ -86,11 +86,10 @@ namespace ViT
 
             m_isDrawRect = false;
 
-            // Array assignment copies only the reference, so each of these fields points at the
-            // same array as its live counterpart.
-            m_basicDeff = m_basicXmlStr;
-            m_OCR2Deff = m_Ocr1XmlStr;
-            m_OCR1Deff = m_Ocr2XmlStr;
+            // Copies, so that later edits of the live arrays can be told from these values.
+            m_basicDeff = (string[])m_basicXmlStr.Clone();
+            m_OCR2Deff = (string[])m_Ocr1XmlStr.Clone();
+            m_OCR1Deff = (string[,])m_Ocr2XmlStr.Clone();
 
             btnVarthreshold.Visibility = Visibility.Hidden;
         }
@@ -285,10 +284,9 @@ namespace ViT
 
             string[] scnOcrPrms = m_main.GetOcrPrms;
             string[] tempOcrPrms = new string[43];
-            // Only the coordinate slots 0-21 are cleared, so the area names in 22-25 survive a
-            // reload from the scanner.
+            // Only the coordinate slots 0-21 are cleared, so the area names in 22-25 and the
+            // per-area settings survive a reload of the coordinates from the scanner.
             Array.Clear(m_Ocr1XmlStr, 0, 22);
-            Array.Clear(m_Ocr2XmlStr, 0, 40);
 
             //画像タブで、エリア読み取りに必要なパラメータ
             m_Ocr1XmlStr[0] = scnOcrPrms[45];//By pass
@@ -914,7 +912,7 @@ namespace ViT
                 //文字切り出し方法　バーチャル情報追加　2012.5.28
                 m_main.SendCommand("OCRROWUNION=" + num + "," + MyConversion.StrboolToInt(m_Ocr2XmlStr[ReadAreaNumber, 10]));
 
-                m_OCR1Deff = m_Ocr2XmlStr;
+                m_OCR1Deff = (string[,])m_Ocr2XmlStr.Clone();
 
                 // 表示有効設定用
                 m_ocreEabled[ReadAreaNumber + 1] = MyConversion.StrToBool(m_Ocr2XmlStr[ReadAreaNumber, 0], false);
@@ -949,7 +947,7 @@ namespace ViT
             // 読み取り領域 ４
             m_main.SendCommand("OCRAREA=4,"+ txtLeftupPtX4.Text.ToString() + "," + txtLeftupPtY4.Text.ToString() + "," + txtRightlowerPtX4.Text.ToString() + "," + txtRightlowerPtY4.Text.ToString());
 
-            m_OCR1Deff = m_Ocr2XmlStr;
+            m_OCR1Deff = (string[,])m_Ocr2XmlStr.Clone();
 
             // シンボル有効設定用
             m_ocreEabled[0] = MyConversion.BoolStrIntToBool(cmbBaseSymbol.SelectedIndex.ToString(), false);
@@ -957,10 +955,11 @@ namespace ViT
 
         public bool CheckRenewParams()
         {
-            // Compares the references first; the element loop runs only when both fields point at
-            // the same array.
-            if (m_OCR1Deff != m_Ocr2XmlStr || m_basicDeff != m_basicXmlStr)
-                return false;
+            for (int i = 0; i < m_basicXmlStr.Length; i++)
+            {
+                if (m_basicDeff[i] != m_basicXmlStr[i])
+                    return false;
+            }
 
             for (int i = 0; i < 4; i++)
             {

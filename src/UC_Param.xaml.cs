@@ -222,9 +222,13 @@ namespace ViT
         /// <param name="e">イベント</param>
         private void lblSave_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            this.imgWSETS.Cursor = System.Windows.Input.Cursors.Wait;
-            this.m_main.SendCommand("WSETS", "Write OK");
-            this.imgWSETS.Cursor = System.Windows.Input.Cursors.Hand;
+            if (!this.m_main.CheckRecevingImage())
+            {
+                this.m_main.GetSetReceiveState = Constants.ReceiveStates.NONE;
+                this.imgWSETS.Cursor = System.Windows.Input.Cursors.Wait;
+                this.m_main.SendCommand("WSETS", "Write OK");
+                this.imgWSETS.Cursor = System.Windows.Input.Cursors.Hand;
+            }
         }
 
         /// <summary>

@@ -103,8 +103,8 @@ namespace ViT
 
         public int GetSetSumAll
         {
-            set { this.m_sumNG = value; }
-            get { return this.m_sumNG; }
+            set { this.m_sumAll = value; }
+            get { return this.m_sumAll; }
         }
 
 		/// <summary>

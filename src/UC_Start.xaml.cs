@@ -80,13 +80,14 @@ namespace ViT
             if (productListForms.Length > 0)
             {
                 //数値以外の文字が入っていたら弾く
-                m_linkData[0] = (int.TryParse(productListForms[0, 0], out tmpForms[0]) ? int.Parse(productListForms[0, 0]) : -1);
-                m_linkData[1] = (int.TryParse(productListForms[0, 1], out tmpForms[1]) ? int.Parse(productListForms[0, 1]) : -1);
-                m_linkData[2] = (int.TryParse(productListForms[0, 2], out tmpForms[2]) ? int.Parse(productListForms[0, 2]) : -1);
-                if (m_linkData[0] >= 0 && m_linkData[1] >= 0 && m_linkData[2] >= 0)
+                tmpForms[0] = (int.TryParse(productListForms[0, 0], out tmpForms[0]) ? int.Parse(productListForms[0, 0]) : -1);
+                tmpForms[1] = (int.TryParse(productListForms[0, 1], out tmpForms[1]) ? int.Parse(productListForms[0, 1]) : -1);
+                tmpForms[2] = (int.TryParse(productListForms[0, 2], out tmpForms[2]) ? int.Parse(productListForms[0, 2]) : -1);
+                if (tmpForms[0] >= 0 && tmpForms[1] >= 0 && tmpForms[2] >= 0)
                 {
-                    // The three arrays are only replaced once all three header numbers are valid,
-                    // so a bad file never leaves them half updated.
+                    // The link data and the three arrays are only replaced once all three header
+                    // numbers are valid, so a bad file never leaves them half updated.
+                    m_linkData = tmpForms;
                     m_no = MyCSV.String2dimTo1dim(productListForms, 0, 2);
                     m_number = MyCSV.String2dimTo1dim(productListForms, 1, 2);
                     m_name = MyCSV.String2dimTo1dim(productListForms, 2, 2);

@@ -218,7 +218,7 @@ namespace ViT
             rdReadArea2Preset.IsChecked = isPre2;
             rdReadArea3Preset.IsChecked = isPre3;
             rdReadArea4Preset.IsChecked = isPre4;
-            SetVeriType();
+            m_veriType = SetVeriType();
         }
 
         #endregion

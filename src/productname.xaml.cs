@@ -270,6 +270,9 @@ namespace ViT
         return;
       }
 
+      // Pulls the cells edited in the grid into the arrays first, as btnAdd_Click does.
+      RenewList(GetItems());
+
       //配列を書き換える
       m_number = RemoveColumn(m_number);
       m_name = RemoveColumn(m_name);

@@ -436,7 +436,7 @@ namespace ViT
             retStrs = MyCommon.PartionComma(normalPrms[5], 6);
             for (int i = 0; i < 6; i++)
             {
-                m_LEDbrightness[i]= Convert.ToByte(retStrs[i]);
+                m_LEDbrightness[i]= Convert.ToByte(MyCommon.PartionComma(normalPrms[3], 6)[i]);
                 m_LED[i] = Convert.ToByte(retStrs[i]);
             }
             // setCamLed recomputes m_LED from retStrs, replacing the values written by the loop.

@@ -43,6 +43,8 @@ namespace ViT
             int siY = height - 1;
             double cX = (width - 1) / 2.0;
             double cY = (height - 1) / 2.0;
+            double cos = Math.Cos(radian);
+            double sin = Math.Sin(radian);
 
             // Each output byte (i, j) takes the source byte turned by the angle about the centre,
             // one byte per pixel; a source outside the image leaves white. At 180 degrees output
@@ -51,8 +53,8 @@ namespace ViT
             {
                 for (int i = 0; i < width; i++)
                 {
-                    siX = (int)Math.Round((i - cX) * Math.Cos(radian) - (j - cY) * Math.Sin(radian) + cX);
-                    siY = (int)Math.Round((i - cX) * Math.Sin(radian) + (j - cY) * Math.Cos(radian) + cY);
+                    siX = (int)Math.Round((i - cX) * cos - (j - cY) * sin + cX);
+                    siY = (int)Math.Round((i - cX) * sin + (j - cY) * cos + cY);
                     if (siX >= 0 && siX < width && siY >= 0 && siY < height)
                     {
                         outBytes[i + j * width] = byteArray[siX + siY * width];

@@ -346,7 +346,7 @@ namespace ViT
         {
             NetworkStream networkStream = m_main.GetTcp;
             m_main.GetSetReceiveState = "setup";
-            m_main.SendStringTCP(networkStream, HEAD, contents, TERM, "shift - jis");
+            m_main.SendStringTCP(networkStream, HEAD, contents, TERM, "shift-jis");
             Console.WriteLine(contents);
         }
 

@@ -94,6 +94,7 @@ namespace ViT
             string[,] output = new string[maxRow, maxCol];
             int numberOfCol = 0;
             int numberOfRow = 0;
+            int widthOfCol = 0;
 
             // ファイルがあるか確かめる
             if (!CheckExistFile(filePath, false, filetype))
@@ -129,6 +130,12 @@ namespace ViT
                         output[numberOfRow, numberOfCol] = stringValue[numberOfCol];
                     }
 
+                    // The widest line read sets the width of the output.
+                    if (widthOfCol < numberOfCol)
+                    {
+                        widthOfCol = numberOfCol;
+                    }
+
                     numberOfRow++;
                 }
                 while (numberOfRow <= maxRow - 1);
@@ -138,11 +145,11 @@ namespace ViT
 
             if (numberOfRow == 0)
             {// 1レコードも参照されなかった
-                output = RemoveNULL(output, 1, numberOfCol);
+                output = RemoveNULL(output, 1, widthOfCol);
             }
             else
             {
-                output = RemoveNULL(output, numberOfRow, numberOfCol);
+                output = RemoveNULL(output, numberOfRow, widthOfCol);
             }
 
             return output;
@@ -185,16 +192,16 @@ namespace ViT
         }
 
         /// <summary>
-        /// 2次元配列の1行をある列から最後まで1次元配列に変換する
+        /// 2次元配列の1列をある行から最後まで1次元配列に変換する
         /// </summary>
         /// <param name="twoDim">2次元配列</param>
-        /// <param name="row">行</param>
-        /// <param name="startColmun">始め列</param>
+        /// <param name="row">列</param>
+        /// <param name="startColmun">始め行</param>
         /// <returns>string１次元配列</returns>
         [SuppressMessage("StyleCop.CSharp.ReadabilityRules", "SA1129:DoNotUseDefaultValueTypeConstructor", Justification = "how to write(よりシンプルにかけるかよくわからない　参照確認あり)")]
         public static string[] String2dimTo1dim(string[,] twoDim, int row, int startColmun)
         {
-            string[] oneDim = new string[twoDim.Length / (twoDim.Rank + 1) - startColmun];
+            string[] oneDim = new string[twoDim.GetLength(0) - startColmun];
 
             for (int i = 0; i < oneDim.Length; i++)
             {

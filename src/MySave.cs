@@ -72,8 +72,7 @@ namespace ViT
             {
                 // The raw bytes are written unchanged, so the .bmp filter only picks the name and
                 // does not encode the data.
-                WriteText.WriteBytes(dlg.FileName, rcvData, "自動画像保存");
-                return true;
+                return WriteText.WriteBytes(dlg.FileName, rcvData, "自動画像保存");
             }
             return false;
         }

@@ -122,16 +122,16 @@ namespace ViT
 
                         if (j == fLstSpceId)
                         {
-                            textReaded = System.Text.Encoding.GetEncoding("shift-jis").GetString(textData);
                             // k - 1 drops the terminating separator or space byte from each field.
-                            code[codeIndex] = textReaded.Substring(0, k - 1);
+                            textReaded = System.Text.Encoding.GetEncoding("shift-jis").GetString(textData, 0, k - 1);
+                            code[codeIndex] = textReaded;
                             break;
                         }
 
                         if (data[j] == separateValue)
                         {
-                            textReaded = System.Text.Encoding.GetEncoding("shift-jis").GetString(textData);
-                            code[codeIndex] = textReaded.Substring(0, k - 1);
+                            textReaded = System.Text.Encoding.GetEncoding("shift-jis").GetString(textData, 0, k - 1);
+                            code[codeIndex] = textReaded;
                             k = 0;
                             codeIndex++;
                         }
@@ -144,8 +144,8 @@ namespace ViT
                                         + "読取文字列の中にセパレータが含まれている場合は、"
                                         + "含まれていないセパレータを選択して下さい。"
                                         , "警告", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Exclamation);
-                    textReaded = System.Text.Encoding.GetEncoding(932).GetString(data);
-                    code[0] = textReaded.Substring(0, receivedSize);
+                    textReaded = System.Text.Encoding.GetEncoding(932).GetString(data, 0, receivedSize);
+                    code[0] = textReaded;
                     break;
             }
 
@@ -231,8 +231,8 @@ namespace ViT
             int index = data.IndexOf(JUDGE_GO);
             ret = index.ToString();
 
-            // This returns "-" only when both the verification and grade fields are empty strings.
-            if ((results[5].Length + (results[6].Length)) == 0)
+            // This returns "-" when neither a verification nor a grade result was found.
+            if (results[5] == "-" && results[6] == "-")
             {//判定要素無
                 ret = "-";
                 return ret;
@@ -270,7 +270,7 @@ namespace ViT
         {
             string foundStrings;
             int index = srcStr.IndexOf(target);
-            if (0 < index)
+            if (0 <= index)
             {
                 foundStrings = srcStr.Substring(index + target.Length, len);
             }

@@ -102,23 +102,22 @@ namespace ViT
         {
             // Opens in append mode with Shift-JIS encoding. No line break is added, so callers
             // must include their own.
-            System.IO.StreamWriter fs = new System.IO.StreamWriter(
+            using (System.IO.StreamWriter fs = new System.IO.StreamWriter(
                 filename
                 , true
-                , System.Text.Encoding.GetEncoding("shift-jis"));
-            // A non-empty timeStamp is written first, followed by a comma.
-            if (0 < timeStamp.Length)
+                , System.Text.Encoding.GetEncoding("shift-jis")))
             {
-                fs.Write(timeStamp + "," + contents);
-            }
-            else
-            {
-                fs.Write(contents);
+                // A non-empty timeStamp is written first, followed by a comma.
+                if (0 < timeStamp.Length)
+                {
+                    fs.Write(timeStamp + "," + contents);
+                }
+                else
+                {
+                    fs.Write(contents);
 
+                }
             }
-
-            fs.Close();
-            fs.Dispose();
         }
 
         public static bool writeHeader(String filename, String contents, String timeStamp)
@@ -130,22 +129,21 @@ namespace ViT
             {
                 return false;
             }
-            System.IO.StreamWriter fs = new System.IO.StreamWriter(
+            using (System.IO.StreamWriter fs = new System.IO.StreamWriter(
                 filename
                 , true
-                , System.Text.Encoding.GetEncoding("shift-jis"));
-            if (0 < timeStamp.Length)
+                , System.Text.Encoding.GetEncoding("shift-jis")))
             {
-                fs.Write(timeStamp + "," + contents);
-            }
-            else
-            {
-                fs.Write(contents);
+                if (0 < timeStamp.Length)
+                {
+                    fs.Write(timeStamp + "," + contents);
+                }
+                else
+                {
+                    fs.Write(contents);
 
+                }
             }
-
-            fs.Close();
-            fs.Dispose();
             return true;
 
         }
@@ -174,19 +172,18 @@ namespace ViT
         public static bool WriteBytes(String filename, byte[] contents, String filetype)
         {
             // CreateFile with overwrite set first empties the file, and FileMode.Create then
-            // writes the whole array.
+            // writes the whole array. A file that cannot be created gives false.
             if (CreateFile(filename, true, filetype))
             {
                 try
                 {
-                    System.IO.FileStream fs = new FileStream(
+                    using (System.IO.FileStream fs = new FileStream(
                         filename
                         , FileMode.Create
-                        , FileAccess.Write);
-                    fs.Write(contents, 0, contents.Length);
-
-                    fs.Close();
-                    fs.Dispose();
+                        , FileAccess.Write))
+                    {
+                        fs.Write(contents, 0, contents.Length);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -195,6 +192,10 @@ namespace ViT
 
                     return false;
                 }
+            }
+            else
+            {
+                return false;
             }
 
             return true;

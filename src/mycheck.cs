@@ -14,16 +14,16 @@ namespace ViT
             {
                 return "";
             }
-            // Collects characters from the end back to the last backslash, so the result is
-            // reversed: "a\\bc" gives "cb". Index 0 is never read.
-            for (var i = data.Length - 1; i > 0; i--)
+            // Collects characters from the end back to the last backslash, in their order:
+            // "a\\bc" gives "bc".
+            for (var i = data.Length - 1; i >= 0; i--)
             {
                 if (data.Substring(i, 1) == "\\")
                 {
                     break;
                 }
 
-                out_data += data.Substring(i, 1);
+                out_data = data.Substring(i, 1) + out_data;
             }
 
             return out_data;
@@ -84,9 +84,8 @@ namespace ViT
             string str1 = "";
             string str2 = "";
 
-            // Removes only the first occurrence of each invalid path character, so a character
-            // that appears twice keeps one copy. Slashes are kept as separators. The file-name
-            // list is read but not applied.
+            // Removes every occurrence of each invalid path character. Slashes are kept as
+            // separators. The file-name list is read but not applied.
             foreach (char ch in InvalidChars)
             {
                 if (ch == '\\' ||
@@ -96,12 +95,13 @@ namespace ViT
                 }
 
                 i = text.IndexOf(ch);
-                if (i >= 0)
+                while (i >= 0)
                 {
                     //文字列の取得
                     str1 = text.Substring(0, i);
                     str2 = text.Substring(i + 1, text.Length - i - 1);
                     text = str1 + str2;
+                    i = text.IndexOf(ch);
                 }
 
             }
@@ -148,8 +148,7 @@ namespace ViT
             string out_string = "";
             double out_double = 0;
 
-            // Falls back to keeping single characters that parse as a double, which are only
-            // digits, so any decimal point is dropped.
+            // Falls back to keeping the digits and the decimal point.
             if (Double.TryParse(inStr, out out_double))
             {
                 return out_double.ToString();
@@ -157,7 +156,7 @@ namespace ViT
 
             for (int i = 0; i < inStr.Length; i++)
             {
-                if (Double.TryParse(inStr.Substring(i, 1), out out_double))
+                if (Double.TryParse(inStr.Substring(i, 1), out out_double) || inStr.Substring(i, 1) == ".")
                 {
                     out_string += inStr.Substring(i, 1);
                 }

@@ -25,10 +25,9 @@ namespace ViT
             int index = 0;
             int j = 0;
             int outIndex = -1;
-            // The search stops before the last window, so a match that ends exactly at the end of
-            // inBytes is not found. For inBytes of length 4 and targetBytes of length 2, only
-            // indexes 0 to 1 are tried.
-            for (index = 0; index < inBytes.Length - targetBytes.Length; index++)
+            // Every window is tried, the last one included. For inBytes of length 4 and
+            // targetBytes of length 2, indexes 0 to 2 are tried.
+            for (index = 0; index <= inBytes.Length - targetBytes.Length; index++)
             {
                 isCheck = true;
                 for (j = 0; j < targetBytes.Length; j++)

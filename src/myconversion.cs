@@ -29,24 +29,23 @@ namespace ViT
             { //10進数で入力された場合
                 foreach (char c in characters)
                 {
-                    // Every byte is rebuilt once for each valid character, so the result is the
-                    // same but the cost grows with the square of the length. Pairs are read as
-                    // decimal, so "25" gives 25, and a pair above "255" throws.
-                    if (char.IsDigit(c))
-                    { //charが10進数値の場合
-                        loop = (characters.Length / 2);
-                        for (int i = 0; i < loop; i++)
-                        {
-                            s = characters.Substring((i * 2), 2);
-                            bytes[i] = System.Convert.ToByte(s, 10);
-                        }
-                    }
-                    else
+                    // Every character is checked before any pair is converted. Pairs are read as
+                    // decimal, so "25" gives 25.
+                    if (!char.IsDigit(c))
                     {
                         // Any non-digit character makes the result null, and callers must handle
                         // that.
                         bytes = null;
                         break;
+                    }
+                }
+                if (bytes != null)
+                {
+                    loop = (characters.Length / 2);
+                    for (int i = 0; i < loop; i++)
+                    {
+                        s = characters.Substring((i * 2), 2);
+                        bytes[i] = System.Convert.ToByte(s, 10);
                     }
                 }
             }
@@ -55,19 +54,19 @@ namespace ViT
                 foreach (char c in characters)
                 {
                     //「1FEA」等16進数を認識するには[1][F][E][A]と文字を分ける必要があるため
-                    if (System.Uri.IsHexDigit(c) && (characters.Length % 2) == 0) //charが16進数値かつ入力値が偶数個であるか
-                    {
-                        loop = (characters.Length / 2);
-                        for (int i = 0; i < loop; i++)
-                        {
-                            s = characters.Substring((i * 2), 2);
-                            bytes[i] = System.Convert.ToByte(s, 16);
-                        }
-                    }
-                    else  //エラー
+                    if (!(System.Uri.IsHexDigit(c) && (characters.Length % 2) == 0)) //charが16進数値かつ入力値が偶数個でなければエラー
                     {
                         bytes = null;
                         break;
+                    }
+                }
+                if (bytes != null)
+                {
+                    loop = (characters.Length / 2);
+                    for (int i = 0; i < loop; i++)
+                    {
+                        s = characters.Substring((i * 2), 2);
+                        bytes[i] = System.Convert.ToByte(s, 16);
                     }
                 }
             }
@@ -152,6 +151,11 @@ namespace ViT
             {
                 //ユーザー入力となっているのでバイトに変換
                 commandbyte = StringToBinary(command, "hex");
+            }
+            // A header, terminator or hex command that is not even-length hex gives null.
+            if (headbyte == null || termbyte == null || commandbyte == null)
+            {
+                return null;
             }
 
 
@@ -252,7 +256,7 @@ namespace ViT
                 for (int co = 0; co < width; co++)
                 {
                     //ITU-R BT.601(ガンマ補正適用時)
-                    yColorData = ((77 * buffer[buffer_index + 0] + 150 * buffer[buffer_index + 1] + 29 * buffer[buffer_index + 2]) >> 8);
+                    yColorData = ((29 * buffer[buffer_index + 0] + 150 * buffer[buffer_index + 1] + 77 * buffer[buffer_index + 2]) >> 8);
                     out_buffer[co + (ro * width)] = (byte)yColorData;
                     buffer_index += 3;
                 }

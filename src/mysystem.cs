@@ -49,11 +49,15 @@ namespace ViT
             string out_text = "";
             int new_length = 0;
 
-            // Trimming only happens when str is shorter than length; then the tail from startIndex
-            // is returned. For "abcdef", 2, 10 the result is "cdef".
-            if (str.Length < length)
+            // length characters from startIndex, cut at the end of str. For "abcdef", 2, 3 the
+            // result is "cde", and for "abcdef", 2, 10 it is "cdef".
+            if (str.Length < startIndex + length)
             {
                 new_length = (str.Length) - startIndex;
+            }
+            else
+            {
+                new_length = length;
             }
 
             if (new_length > 0)

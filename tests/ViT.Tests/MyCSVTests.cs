@@ -11,5 +11,17 @@ namespace ViT.Tests
 
             Assert.Equal(new[] { "1", "", "品名 A", "" }, fields);
         }
+
+        [Fact]
+        public void String2dimTo1dimTakesOneColumnFromTheStartRow()
+        {
+            string[,] lines = new string[5, 4];
+            for (int row = 0; row < 5; row++)
+            {
+                lines[row, 1] = "r" + row;
+            }
+
+            Assert.Equal(new[] { "r2", "r3", "r4" }, MyCSV.String2dimTo1dim(lines, 1, 2));
+        }
     }
 }

@@ -13,6 +13,7 @@ namespace ViT.Tests
             Assert.Equal(4, MyCommon.GetTargetIndexInBytes(Encoding.ASCII.GetBytes("IMG\r1234"), marker));
             Assert.Equal(7, MyCommon.GetTargetIndexInBytes(Encoding.ASCII.GetBytes("abcIMG\r1234"), marker));
             Assert.Equal(-1, MyCommon.GetTargetIndexInBytes(Encoding.ASCII.GetBytes("IMG 1234"), marker));
+            Assert.Equal(6, MyCommon.GetTargetIndexInBytes(Encoding.ASCII.GetBytes("abIMG\r"), marker));
         }
     }
 }

@@ -24,6 +24,24 @@ namespace ViT.Tests
         }
 
         [Fact]
+        public void BadHexOrDecimalTextGivesNull()
+        {
+            Assert.Null(MyConversion.StringToBinary("1G", "hex"));
+            Assert.Null(MyConversion.StringToBinary("1x", "dec"));
+            Assert.Equal(new byte[] { 12, 34 }, MyConversion.StringToBinary("1234", "dec"));
+            Assert.Null(MyConversion.ConvertSendData("0", "411f", "0D", "hex"));
+            Assert.Null(MyConversion.ConvertSendData("", "411", "0D", "hex"));
+        }
+
+        [Fact]
+        public void Byte24bitTo8bitWeighsBlueGreenRedInThatOrder()
+        {
+            byte[] blueThenRed = { 255, 0, 0, 0, 0, 255 };
+
+            Assert.Equal(new byte[] { 28, 76 }, MyConversion.Byte24bitTo8bit(blueThenRed, 2, 1));
+        }
+
+        [Fact]
         public void StrToBoolAcceptsTrueTextsAndReversesOnRequest()
         {
             Assert.True(MyConversion.StrToBool("True"));

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using Xunit;
 
@@ -22,11 +23,7 @@ namespace ViT.Tests
         [Fact]
         public void NotEqualThresholdMarksPixelsOutsideTheRange()
         {
-            byte[] image = new byte[25];
-            for (int i = 0; i < image.Length; i++)
-            {
-                image[i] = 100;
-            }
+            byte[] image = Enumerable.Repeat((byte)100, 25).ToArray();
             image[12] = 200;
             Size size = new Size(5, 5);
 
@@ -49,11 +46,7 @@ namespace ViT.Tests
         [Fact]
         public void InvertThenDarkThresholdMarksBrightTextOnly()
         {
-            byte[] image = new byte[25];
-            for (int i = 0; i < image.Length; i++)
-            {
-                image[i] = 55;
-            }
+            byte[] image = Enumerable.Repeat((byte)55, 25).ToArray();
             image[12] = 255;
             Size size = new Size(5, 5);
             Size mask = new Size(3, 3);

@@ -106,16 +106,14 @@ namespace ViT
     public class MySubUserControls
     {
         /// <summary>
-        /// Field numbers run one ahead of their types: m_ucStep2 holds UC_Step1, continuing through
-        /// m_ucStep6, which holds UC_Step5. m_ucStep7 and m_ucStep8 match their types. There is no
-        /// UC_Step6 page.
+        /// Each field holds the page of its own number. There is no UC_Step6 page.
         /// </summary>
         private UC_Step0 m_ucStep0;
-        private UC_Step1 m_ucStep2;
-        private UC_Step2 m_ucStep3;
-        private UC_Step3 m_ucStep4;
-        private UC_Step4 m_ucStep5;
-        private UC_Step5 m_ucStep6;
+        private UC_Step1 m_ucStep1;
+        private UC_Step2 m_ucStep2;
+        private UC_Step3 m_ucStep3;
+        private UC_Step4 m_ucStep4;
+        private UC_Step5 m_ucStep5;
         private UC_Step7 m_ucStep7;
         private UC_Step8 m_ucStep8;
 
@@ -126,11 +124,11 @@ namespace ViT
         public MySubUserControls(MainWindow main, UC_Startup startup)
         {
             m_ucStep0   = new UC_Step0(main, startup);
-            m_ucStep2   = new UC_Step1(main, startup);
-            m_ucStep3   = new UC_Step2(main, startup);
-            m_ucStep4   = new UC_Step3(main, startup);
-            m_ucStep5   = new UC_Step4(main, startup);
-            m_ucStep6   = new UC_Step5(main, startup);
+            m_ucStep1   = new UC_Step1(main, startup);
+            m_ucStep2   = new UC_Step2(main, startup);
+            m_ucStep3   = new UC_Step3(main, startup);
+            m_ucStep4   = new UC_Step4(main, startup);
+            m_ucStep5   = new UC_Step5(main, startup);
             m_ucStep7   = new UC_Step7(main, startup);
             m_ucStep8   = new UC_Step8(main, startup);
         }
@@ -140,28 +138,25 @@ namespace ViT
         {
             get { return m_ucStep0; }
         }
-        /// <summary>
-        /// Each property returns the page named by its type, not by the field number.
-        /// </summary>
         public UC_Step1 GetUCStep1
         {
-            get { return m_ucStep2; }
+            get { return m_ucStep1; }
         }
         public UC_Step2 GetUCStep2
         {
-            get { return m_ucStep3; }
+            get { return m_ucStep2; }
         }
         public UC_Step3 GetUCStep3
         {
-            get { return m_ucStep4; }
+            get { return m_ucStep3; }
         }
         public UC_Step4 GetUCStep4
         {
-            get { return m_ucStep5; }
+            get { return m_ucStep4; }
         }
         public UC_Step5 GetUCStep5
         {
-            get { return m_ucStep6; }
+            get { return m_ucStep5; }
         }
 
         public UC_Step7 GetUCStep7

@@ -51,8 +51,8 @@ namespace ViT
 
         private string[] m_basicDeff;
         private bool     m_isSettedXmlStr;
-        private string[] m_OCR2Deff;
-        private string[,] m_OCR1Deff;
+        private string[] m_OCR1Deff;
+        private string[,] m_OCR2Deff;
 
         private MainWindow      m_main;
         private bool[]      m_isAreasVisibilty = new bool[6]; // 表示/非表示の状態として使用
@@ -68,7 +68,7 @@ namespace ViT
         /// character-height measuring frame, which starts hidden.
         /// </summary>
         private bool[] m_isEnabled   = new Boolean[6] { true, true, true, true, true, false };
-        private bool[] m_ocreEabled = new bool[5];
+        private bool[] m_ocrEnabled = new bool[5];
 
 
         public UC_OCR(MainWindow main)
@@ -88,8 +88,8 @@ namespace ViT
 
             // Copies, so that later edits of the live arrays can be told from these values.
             m_basicDeff = (string[])m_basicXmlStr.Clone();
-            m_OCR2Deff = (string[])m_Ocr1XmlStr.Clone();
-            m_OCR1Deff = (string[,])m_Ocr2XmlStr.Clone();
+            m_OCR1Deff = (string[])m_Ocr1XmlStr.Clone();
+            m_OCR2Deff = (string[,])m_Ocr2XmlStr.Clone();
 
             btnVarthreshold.Visibility = Visibility.Hidden;
         }
@@ -445,16 +445,16 @@ namespace ViT
 
             // Slot 0 is the symbol and slots 1-4 are the read areas, in the same order as the
             // frame visibility array.
-            m_ocreEabled[0] = MyConversion.BoolStrIntToBool(m_Ocr1XmlStr[0], false);
-            m_ocreEabled[1] = MyConversion.StrToBool(m_Ocr2XmlStr[0, 0], false);
-            m_ocreEabled[2] = MyConversion.StrToBool(m_Ocr2XmlStr[1, 0], false);
-            m_ocreEabled[3] = MyConversion.StrToBool(m_Ocr2XmlStr[2, 0], false);
-            m_ocreEabled[4] = MyConversion.StrToBool(m_Ocr2XmlStr[3, 0], false);
+            m_ocrEnabled[0] = MyConversion.BoolStrIntToBool(m_Ocr1XmlStr[0], false);
+            m_ocrEnabled[1] = MyConversion.StrToBool(m_Ocr2XmlStr[0, 0], false);
+            m_ocrEnabled[2] = MyConversion.StrToBool(m_Ocr2XmlStr[1, 0], false);
+            m_ocrEnabled[3] = MyConversion.StrToBool(m_Ocr2XmlStr[2, 0], false);
+            m_ocrEnabled[4] = MyConversion.StrToBool(m_Ocr2XmlStr[3, 0], false);
 
             // The scanner values go through the same XML path as a saved file, so one loader fills
             // every control.
-            XElement m_xel = Mars.OCRXMLToXElement(m_Ocr1XmlStr, m_Ocr2XmlStr);
-            SetCtrlsFromXml(m_xel);
+            XElement xel = Mars.OCRXMLToXElement(m_Ocr1XmlStr, m_Ocr2XmlStr);
+            SetCtrlsFromXml(xel);
 
         }
 
@@ -465,7 +465,7 @@ namespace ViT
 
         public bool[] GetOcrEnabled
         {
-            get { return m_ocreEabled; }
+            get { return m_ocrEnabled; }
         }
 
         /// <summary>
@@ -912,10 +912,10 @@ namespace ViT
                 //文字切り出し方法　バーチャル情報追加　2012.5.28
                 m_main.SendCommand("OCRROWUNION=" + num + "," + MyConversion.StrboolToInt(m_Ocr2XmlStr[ReadAreaNumber, 10]));
 
-                m_OCR1Deff = (string[,])m_Ocr2XmlStr.Clone();
+                m_OCR2Deff = (string[,])m_Ocr2XmlStr.Clone();
 
                 // 表示有効設定用
-                m_ocreEabled[ReadAreaNumber + 1] = MyConversion.StrToBool(m_Ocr2XmlStr[ReadAreaNumber, 0], false);
+                m_ocrEnabled[ReadAreaNumber + 1] = MyConversion.StrToBool(m_Ocr2XmlStr[ReadAreaNumber, 0], false);
             }
         }
 
@@ -947,10 +947,10 @@ namespace ViT
             // 読み取り領域 ４
             m_main.SendCommand("OCRAREA=4,"+ txtLeftupPtX4.Text.ToString() + "," + txtLeftupPtY4.Text.ToString() + "," + txtRightlowerPtX4.Text.ToString() + "," + txtRightlowerPtY4.Text.ToString());
 
-            m_OCR1Deff = (string[,])m_Ocr2XmlStr.Clone();
+            m_OCR2Deff = (string[,])m_Ocr2XmlStr.Clone();
 
             // シンボル有効設定用
-            m_ocreEabled[0] = MyConversion.BoolStrIntToBool(cmbBaseSymbol.SelectedIndex.ToString(), false);
+            m_ocrEnabled[0] = MyConversion.BoolStrIntToBool(cmbBaseSymbol.SelectedIndex.ToString(), false);
         }
 
         public bool CheckRenewParams()
@@ -965,7 +965,7 @@ namespace ViT
             {
                 for (int j = 0; j < 10; j++)
                 {
-                    if (m_OCR1Deff[i, j] != m_Ocr2XmlStr[i, j])
+                    if (m_OCR2Deff[i, j] != m_Ocr2XmlStr[i, j])
                     {
                         return false;
                     }
@@ -1914,15 +1914,15 @@ namespace ViT
             this.Cursor = Cursors.Wait;
 
             // The character height is used as both sides of the size passed with the area.
-            int dpi = Int32.Parse(txtHeight.Text);
+            int height = Int32.Parse(txtHeight.Text);
             Int32 selectedArea = cmbSelectArea.SelectedIndex;
             bool isWhite = radioWhite.IsChecked.Value;
 
-            Point sp = getStartPt(selectedArea);
-            Size sis = getAreaSize(selectedArea);
-            Size sends = new Size(dpi, dpi);
+            Point startPt = getStartPt(selectedArea);
+            Size areaSize = getAreaSize(selectedArea);
+            Size maskSize = new Size(height, height);
 
-            m_main.actVarThreshold(sp, sis, sends,isWhite);
+            m_main.actVarThreshold(startPt, areaSize, maskSize,isWhite);
 
             this.Cursor = Cursors.Arrow;
         }

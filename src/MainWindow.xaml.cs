@@ -786,12 +786,12 @@ namespace ViT
             Dispatcher.Invoke(DispatcherPriority.Normal,
                 new Action(m_myUC.GetUCResult.SetResults));
         }
-        private static string CompareProductList(string[] productNumbers, string str2, string[] productNames)
+        private static string CompareProductList(string[] productNumbers, string productNumber, string[] productNames)
         {
 
             for (int i = 0; i < productNumbers.Length; i++)
             {
-                if (productNumbers[i] == str2)
+                if (productNumbers[i] == productNumber)
                 {
                     return productNames[i];
                 }

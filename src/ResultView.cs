@@ -8,8 +8,8 @@ namespace ViT
     {
 
         const string VERIFY_TAG = "(VERI:";
-        const string GREAD_TAG1 = "(GRADE(ISO):";
-        const string GREAD_TAG2 = "(GRADE(AIM):";
+        const string GRADE_TAG1 = "(GRADE(ISO):";
+        const string GRADE_TAG2 = "(GRADE(AIM):";
 
         const string JUDGE_GO = "(OK)";
         const string JUDGE_NG = "(NG)";
@@ -67,7 +67,7 @@ namespace ViT
         private static string[] ConvertSeparates(byte[] data, string sepa, int receivedSize)
         {
             byte[] textData = new byte[receivedSize];
-            byte separateValue = SeparateValToASKII(sepa);
+            byte separateValue = SeparateValToASCII(sepa);
             string[] code = { "", "", "", "", "", "-", "F", "", "","" };
             string textReaded;
             int j = 0;
@@ -157,7 +157,7 @@ namespace ViT
         /// <summary>
         /// セパレーターの区切り文字に応じて区切り文字の16進数の値を返す
         /// </summary>
-        private static byte SeparateValToASKII(string sepa)
+        private static byte SeparateValToASCII(string sepa)
         {
             // An unrecognised setting gives 0x00, which is then used as the separator byte.
             byte act = 0x00;
@@ -199,7 +199,7 @@ namespace ViT
 
             byte[] stringArray = System.Text.Encoding.ASCII.GetBytes(str);
 
-            byte sepVal = SeparateValToASKII(separate);
+            byte sepVal = SeparateValToASCII(separate);
 
             // A plain "BR" reply is not split. code[0] stays "BR" and only the judge is still
             // derived.
@@ -208,12 +208,12 @@ namespace ViT
                 code = ConvertSeparates(data, separate, receivedSize);
                 //簡易検証ツールの検証結果の取得
                 code[5] = FoundStr(tmp, VERIFY_TAG, 2);
-                code[6] = FoundStr(tmp, GREAD_TAG1, 1);
+                code[6] = FoundStr(tmp, GRADE_TAG1, 1);
                 // The ISO grade is preferred, with the AIM grade used only when the ISO tag is
                 // absent.
                 if (code[6] == "-")
                 {
-                    code[6] = FoundStr(tmp, GREAD_TAG2, 1);
+                    code[6] = FoundStr(tmp, GRADE_TAG2, 1);
                 }
             }
 

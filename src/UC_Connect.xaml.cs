@@ -216,11 +216,11 @@ namespace ViT
         /// </summary>
         public void GetXmlParams(XElement inputXel)
         {
-            var xel = from p in inputXel.Elements("Start") select p;
-            var xel2 = inputXel.Element("Start");
+            var startElements = from p in inputXel.Elements("Start") select p;
+            var startElement = inputXel.Element("Start");
             try
             {
-                if (xel2 == null)
+                if (startElement == null)
                 {
                     if (txtIPAdress.IsEnabled)
                     {
@@ -234,7 +234,7 @@ namespace ViT
                 }
                 else
                 {
-                    foreach (var setupXml in xel)
+                    foreach (var setupXml in startElements)
                     {
                         if (txtIPAdress.IsEnabled)
                         {

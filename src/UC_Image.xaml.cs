@@ -498,12 +498,12 @@ namespace ViT
                 // The mouse position is mapped from displayed size to source pixels. For example,
                 // a source 1280 wide shown at 640 gives a ratio of 2, so mouse X 100 becomes pixel
                 // 200.
-                double rRole = Math.Round(imgMain.Source.Width);
-                double rCol = Math.Round(imgMain.Source.Height);
-                double showRoleWidth = imgMain.ActualWidth;
-                double showColHeight = imgMain.ActualHeight;
-                double widthRatio = rRole / showRoleWidth;
-                double heightRatio = rCol / showColHeight;
+                double srcWidth = Math.Round(imgMain.Source.Width);
+                double srcHeight = Math.Round(imgMain.Source.Height);
+                double showWidth = imgMain.ActualWidth;
+                double showHeight = imgMain.ActualHeight;
+                double widthRatio = srcWidth / showWidth;
+                double heightRatio = srcHeight / showHeight;
 
                 double space = (this.ActualWidth - imgMain.ActualWidth) / 2;
                 double spaceY = (this.ActualHeight - imgMain.ActualHeight) / 2;
@@ -517,13 +517,13 @@ namespace ViT
 
                 // Rounding can reach the full width or height, so the point is clamped to the last
                 // valid pixel.
-                if (m_srcImgPt.X >= rRole)
+                if (m_srcImgPt.X >= srcWidth)
                 {
-                    m_srcImgPt.X = rRole - 1;
+                    m_srcImgPt.X = srcWidth - 1;
                 }
-                if (m_srcImgPt.Y >= rCol)
+                if (m_srcImgPt.Y >= srcHeight)
                 {
-                    m_srcImgPt.Y = rCol - 1;
+                    m_srcImgPt.Y = srcHeight - 1;
                 }
 
                 // A start point of (0,0) counts as "no area started", so only the cursor

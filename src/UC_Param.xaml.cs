@@ -36,11 +36,11 @@ namespace ViT
         /// <param name="inputXel">取得データ</param>
         public void GetXmlParams(XElement inputXel)
         {
-            IEnumerable<XElement> cntdnds = from p in inputXel.Elements("Option") select p;
+            IEnumerable<XElement> options = from p in inputXel.Elements("Option") select p;
 
-            foreach (XElement tkobj in cntdnds)
+            foreach (XElement option in options)
             {
-                if (MyConversion.StrToBool(tkobj.Element("WSETS").Value))//保存可能オプション有
+                if (MyConversion.StrToBool(option.Element("WSETS").Value))//保存可能オプション有
                 {
                     this.gridSave.Visibility = Visibility.Visible;
                 }

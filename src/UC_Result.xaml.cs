@@ -26,7 +26,7 @@ namespace ViT
 		private int m_sumNG;
         private int m_sumAll;
 		private string m_judge = "";
-        private string m_prodcutName = "-";
+        private string m_productName = "-";
 
 		public UC_Result( MainWindow main )
 		{
@@ -185,11 +185,11 @@ namespace ViT
 
             // "該当無し" is the only product name shown red; "-" is black and every other name is
             // blue.
-            if (this.m_prodcutName == "-")
+            if (this.m_productName == "-")
             {
                 this.lblProductName.Foreground = black;
             }
-            else if (this.m_prodcutName == "該当無し")
+            else if (this.m_productName == "該当無し")
             {
                 this.lblProductName.Foreground = red;
             }
@@ -209,21 +209,21 @@ namespace ViT
 			// The total is recomputed from OK plus NG on each refresh. For example, 12 OK and 3 NG
 			// show 15.
 			this.lblSumAll.Content = ( m_sumOK + m_sumNG );
-            this.lblProductName.Content = this.m_prodcutName;
+            this.lblProductName.Content = this.m_productName;
 		}
 
 		public string GetSetProductName
 		{
-			set { this.m_prodcutName = value; }
+			set { this.m_productName = value; }
 		}
 
 		/// <summary>
 		/// Maps the grade letter to a number for comparison: A=4, B=3, C=2, D=1, F=0. Any unlisted
 		/// string also gives 0, so it ranks the same as F.
 		/// </summary>
-		private static int ValuationToNumber( string m_Valuation )
+		private static int ValuationToNumber( string valuation )
 		{
-			switch( m_Valuation )
+			switch( valuation )
 			{
 				case "A":
 					return 4;

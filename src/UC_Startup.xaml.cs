@@ -12,12 +12,12 @@ namespace ViT
         /// Each startup wizard owns its own set of step pages, created once here and reused on
         /// every page switch.
         /// </summary>
-        private MainWindow m_ucMain;
+        private MainWindow m_main;
         private string[] m_startupParams;
         private MySubUserControls mySubUC;
         public UC_Startup(MainWindow main)
         {
-            m_ucMain = main;
+            m_main = main;
             InitializeComponent();
 
             mySubUC = new MySubUserControls(main, this);

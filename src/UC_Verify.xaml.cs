@@ -387,7 +387,7 @@ namespace ViT
             bool[] isSend = new bool[4] { false, false, false, false };
             // The read mode is set to "none" while the commands go out and restored afterwards, so
             // the current mode is kept across the send.
-            string DOUTstr = m_main.GetSetReadMode;
+            string preReadmode = m_main.GetSetReadMode;
             m_main.GetSetReadMode = "none";
             for (int i = 0; i < 4; i++)
             {
@@ -411,7 +411,7 @@ namespace ViT
                 }
             }
 
-            m_main.GetSetReadMode = DOUTstr;
+            m_main.GetSetReadMode = preReadmode;
             m_main.SetCommentTxt("設定をスキャナに送信しました");
         }
 

@@ -325,7 +325,7 @@ namespace ViT
             string gcvStr = "GCV=";
             string sendParamStrCAmLedOn = "CAMled=";
             string sendParamStrCAmLedbright = "CAMbrightness=";
-            string sendParamStrShutt = "LIGHT=";
+            string sendParamStrLight = "LIGHT=";
 
             // SHUTT goes out as the combo index (1/60 = 0, 1/125 = 1), while GCV goes out as the
             // item text.
@@ -334,14 +334,13 @@ namespace ViT
             sendParamStrCAmLedOn += m_LED[0] + "," + m_LED[1] + "," + m_LED[2] + "," + m_LED[3] + "," + m_LED[4] + "," + m_LED[5];
             // Sliders snap to whole ticks, so each double prints as an integer, such as "100".
             sendParamStrCAmLedbright += sliderA.Value + "," + sliderB.Value + "," + sliderC.Value + "," + sliderD.Value + "," + sliderE.Value + "," + sliderF.Value;
-            // Despite its name, this string carries the light type index.
-            sendParamStrShutt += cmbLightType.SelectedIndex;
+            sendParamStrLight += cmbLightType.SelectedIndex;
 
             m_main.SendCommand(exposerStr);
             m_main.SendCommand(gcvStr);
 
             // The light mode is sent before the per-LED on/off and brightness lists.
-            m_main.SendCommand(sendParamStrShutt);
+            m_main.SendCommand(sendParamStrLight);
             m_main.SendCommand(sendParamStrCAmLedOn);
             m_main.SendCommand(sendParamStrCAmLedbright);
             m_basicDeff = m_basicXmlStr;

@@ -104,7 +104,7 @@ namespace ViT
         /// </summary>
         /// <param name="sender">myselfの参照</param>
         /// <param name="e">イベント</param>
-        private void image2_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void imgSaveXml_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             string path = this.SaveAsXml();
 
@@ -134,7 +134,7 @@ namespace ViT
         /// </summary>
         /// <param name="sender">myselfの参照</param>
         /// <param name="e">イベント</param>
-        private void image1_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void imgLoadXml_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             string path = this.OpenXML();
 
@@ -159,14 +159,14 @@ namespace ViT
         /// </summary>
         /// <param name="sender">画面上のイメージ送信ボタン</param>
         /// <param name="e">イベント</param>
-        private void image4_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void imgSendParams_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (!this.m_main.CheckRecevingImage())
             {
                 // 設定値送信
-                this.image4.Cursor = System.Windows.Input.Cursors.Wait;
+                this.imgSendParams.Cursor = System.Windows.Input.Cursors.Wait;
                 this.m_main.SendAllParams();
-                this.image4.Cursor = System.Windows.Input.Cursors.Hand;
+                this.imgSendParams.Cursor = System.Windows.Input.Cursors.Hand;
             }
         }
 
@@ -175,18 +175,18 @@ namespace ViT
         /// </summary>
         /// <param name="sender">myselfの参照</param>
         /// <param name="e">イベント</param>
-        private void image3_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void imgGetParams_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (!this.m_main.CheckRecevingImage())
             {
                 // 設定値取得
-                this.image3.Cursor = System.Windows.Input.Cursors.Wait;
+                this.imgGetParams.Cursor = System.Windows.Input.Cursors.Wait;
                 if (this.m_main.GetScnrAllPrms())
                 {
                     this.m_main.SetCommentTxt("スキャナからパラメータを取得しました");
                 }
 
-                this.image3.Cursor = System.Windows.Input.Cursors.Hand;
+                this.imgGetParams.Cursor = System.Windows.Input.Cursors.Hand;
             }
         }
 
@@ -236,7 +236,7 @@ namespace ViT
         /// </summary>
         /// <param name="sender">myselfの参照</param>
         /// <param name="e">イベント</param>
-        private void image3_ImageFailed(object sender, ExceptionRoutedEventArgs e)
+        private void imgGetParams_ImageFailed(object sender, ExceptionRoutedEventArgs e)
         {
         }
 

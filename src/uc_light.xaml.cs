@@ -550,12 +550,12 @@ namespace ViT
             ActionForLightChange(3);
         }
 
-        private void label37_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void lblLightValD_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             ActionForLightChange(3);
         }
 
-        private void slider5_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        private void sliderD_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             ActionForSliderValChange(sliderD, lblLightD, lblLightValD, 3);
         }
@@ -565,12 +565,12 @@ namespace ViT
             ActionForLightChange(4);
         }
 
-        private void label21_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void lblLightValE_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             ActionForLightChange(4);
         }
 
-        private void slider4_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        private void sliderE_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             ActionForSliderValChange(sliderE, lblLightE, lblLightValE, 4);
         }
@@ -580,12 +580,12 @@ namespace ViT
             ActionForLightChange(5);
         }
 
-        private void label33_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void lblLightValF_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             ActionForLightChange(5);
         }
 
-        private void slider6_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        private void sliderF_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             ActionForSliderValChange(sliderF, lblLightF, lblLightValF, 5);
         }

@@ -108,7 +108,7 @@ namespace ViT
             }
         }
         // ログの保存場所
-        private void rectangle2_MouseUp(object sender, MouseButtonEventArgs e)
+        private void rectSaveLogFolder_MouseUp(object sender, MouseButtonEventArgs e)
         {
             string strDir = MySystem.SelectFolderDialog();
 
@@ -434,7 +434,7 @@ namespace ViT
             }
         }
 
-        private void radioRotated_Checked(object sender, RoutedEventArgs e)
+        private void radioAffine_Checked(object sender, RoutedEventArgs e)
         {
             // Both radio handlers read radioAffine, so either one yields the same command for the
             // current choice.

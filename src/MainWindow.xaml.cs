@@ -889,8 +889,7 @@ namespace ViT
 
         public bool SendBinaryTCP(NetworkStream tcp, byte[] head, byte[] command, byte[] term)
         {
-            byte[] wdata = new byte[head.Length + command.Length];
-            wdata = head.Concat(command).ToArray();
+            byte[] wdata = head.Concat(command).ToArray();
 
             wdata = wdata.Concat(term).ToArray();
 

@@ -85,10 +85,8 @@ namespace ViT
             listbrush[2] = Brushes.Green;
             listbrush[3] = Brushes.Goldenrod;
             listbrush[4] = Brushes.MediumOrchid;
-            Point[] lupts = new Point[5];
-            Point[] rlpts = new Point[5];
-            lupts = MyCommon.ResizePoints(leftupPts,ratio);
-            rlpts = MyCommon.ResizePoints(rightlowerPts, ratio);
+            Point[] lupts = MyCommon.ResizePoints(leftupPts,ratio);
+            Point[] rlpts = MyCommon.ResizePoints(rightlowerPts, ratio);
             // The outline pen scales with the display ratio, so with a ratio of 0.5 the pen is 5
             // wide. SetDrawRectangle receives half that width.
             int PenWidth = (int)(10 * ratio);

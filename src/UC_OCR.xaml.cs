@@ -283,7 +283,7 @@ namespace ViT
 
 
             string[] scnOcrPrms = m_main.GetOcrPrms;
-            string[] tempOcrPrms = new string[43];
+            string[] tempOcrPrms;
             // Only the coordinate slots 0-21 are cleared, so the area names in 22-25 and the
             // per-area settings survive a reload of the coordinates from the scanner.
             Array.Clear(m_Ocr1XmlStr, 0, 22);
@@ -298,8 +298,8 @@ namespace ViT
 
             // The scanner reports half-lengths and the panel shows full lengths. For example, 120
             // becomes 240 here, and SendOCR1ToScnr halves it back to 120.
-            m_Ocr1XmlStr[3] = (((Int32.Parse(tempOcrPrms[2]))) * 2).ToString();//シンボルサイズ
-            m_Ocr1XmlStr[4] = (((Int32.Parse(tempOcrPrms[3]))) * 2).ToString();//シンボルサイズ
+            m_Ocr1XmlStr[3] = (Int32.Parse(tempOcrPrms[2]) * 2).ToString();//シンボルサイズ
+            m_Ocr1XmlStr[4] = (Int32.Parse(tempOcrPrms[3]) * 2).ToString();//シンボルサイズ
 
             m_Ocr1XmlStr[5] = tempOcrPrms[4];//文字高さ①読取エリアに送るプロトコル値（シンボルサイズに関連）
 
@@ -333,7 +333,7 @@ namespace ViT
             //スキャナから、文字取り込みに関する設定値を得る
 
             string[] scnOcrPrms = m_main.GetOcrPrms;
-            string[] tempOcrPrms = new string[43];
+            string[] tempOcrPrms;
             // Only the coordinate slots 0-21 are cleared, so the area names in 22-25 survive a
             // reload from the scanner.
             Array.Clear(m_Ocr1XmlStr, 0, 22);
@@ -348,8 +348,8 @@ namespace ViT
             m_Ocr1XmlStr[2] = tempOcrPrms[1];//シンボル座標
             // The scanner reports half-lengths and the panel shows full lengths. SendOCR1ToScnr
             // halves them again before sending.
-            m_Ocr1XmlStr[3] = (((Int32.Parse(tempOcrPrms[2]))) * 2).ToString();//シンボルサイズ
-            m_Ocr1XmlStr[4] = (((Int32.Parse(tempOcrPrms[3]))) * 2).ToString();//シンボルサイズ
+            m_Ocr1XmlStr[3] = (Int32.Parse(tempOcrPrms[2]) * 2).ToString();//シンボルサイズ
+            m_Ocr1XmlStr[4] = (Int32.Parse(tempOcrPrms[3]) * 2).ToString();//シンボルサイズ
 
             m_Ocr1XmlStr[5] = tempOcrPrms[4];//文字高さ①読取エリアに送るプロトコル値（シンボルサイズに関連）
 
@@ -528,7 +528,7 @@ namespace ViT
                 //画像タブで、エリア読み取りに直接的に関係しないが記録もしたい（XMLファイルには記録する、スキャナには送らない）パラメータ
                 //文字取り出し設定タブでセットした、文字切り出しに必要なパラメータ（スキャナに送る）
                 m_Ocr2XmlStr[index, 0] = checkEnabled.IsChecked.ToString();
-                m_Ocr2XmlStr[index, 1] = txtHeight.Text.ToString();
+                m_Ocr2XmlStr[index, 1] = txtHeight.Text;
                 m_Ocr2XmlStr[index, 3] = radioWhite.IsChecked.ToString();//radioWhiteの状態で判断
 
                 m_Ocr2XmlStr[index, 4] = txtMinSection.Text;
@@ -671,7 +671,7 @@ namespace ViT
         public void SetCtrlsFromXml(XElement inputXel)
         {
             // Accepts either a parent that holds an OCR element or the OCR element itself.
-            XElement xel = (XElement)inputXel.Element("OCR");
+            XElement xel = inputXel.Element("OCR");
             if (xel == null)
             {
                 xel = inputXel;
@@ -750,8 +750,6 @@ namespace ViT
 
                 foreach (var ocrCfgs in evCfgs)
                 {
-                    var I = MyConversion.StrToBool(ocrCfgs.Element("Porality").Value, false);
-
                     m_Ocr2XmlStr[i, 0] = ocrCfgs.Element("Enabled").Value;
                     m_Ocr2XmlStr[i, 1] = ocrCfgs.Element("Height").Value;
                     m_Ocr2XmlStr[i, 2] = ocrCfgs.Element("Dictionary").Value;
@@ -887,10 +885,8 @@ namespace ViT
                 }
 
                 //文字タブで取得される値
-                int num = new int();
-
                 // Scanner area numbers are 1-based, while rows are 0-based.
-                num = ReadAreaNumber + 1;
+                int num = ReadAreaNumber + 1;
 
                 // 読取領域を使用する設定にする。
                 m_main.SendCommand("OCRENA=" + num + "," + MyConversion.StrboolToInt(m_Ocr2XmlStr[ReadAreaNumber, 0]));
@@ -923,12 +919,12 @@ namespace ViT
         {
             // Full lengths are halved to the half-lengths the scanner uses. For example, 240 and
             // 81 give 120 and 40.
-            int w = int.Parse(txtBaseLength1.Text.ToString()) / 2;
-            int h = int.Parse(txtBaseLength2.Text.ToString()) / 2;
+            int w = int.Parse(txtBaseLength1.Text) / 2;
+            int h = int.Parse(txtBaseLength2.Text) / 2;
             string[] basicForScnr = new string[5];
 
-            basicForScnr[0] = txtBaseCenterX.Text.ToString();
-            basicForScnr[1] = txtBaseCenterY.Text.ToString();
+            basicForScnr[0] = txtBaseCenterX.Text;
+            basicForScnr[1] = txtBaseCenterY.Text;
             basicForScnr[2] = w.ToString();
             basicForScnr[3] = h.ToString();
 
@@ -939,13 +935,13 @@ namespace ViT
             m_main.SendCommand("OCRBASE=" + basicForScnr[0] + "," + basicForScnr[1] + "," + basicForScnr[2] + "," + basicForScnr[3] + "," + basicForScnr[4]);
 
             // 読み取り領域 １
-            m_main.SendCommand("OCRAREA=1," + txtLeftupPtX1.Text.ToString() + "," + txtLeftupPtY1.Text.ToString() + "," + txtRightlowerPtX1.Text.ToString() + "," + txtRightlowerPtY1.Text.ToString());
+            m_main.SendCommand("OCRAREA=1," + txtLeftupPtX1.Text + "," + txtLeftupPtY1.Text + "," + txtRightlowerPtX1.Text + "," + txtRightlowerPtY1.Text);
             // 読み取り領域 ２
-            m_main.SendCommand("OCRAREA=2,"+ txtLeftupPtX2.Text.ToString() + "," + txtLeftupPtY2.Text.ToString() + "," + txtRightlowerPtX2.Text.ToString() + "," + txtRightlowerPtY2.Text.ToString());
+            m_main.SendCommand("OCRAREA=2,"+ txtLeftupPtX2.Text + "," + txtLeftupPtY2.Text + "," + txtRightlowerPtX2.Text + "," + txtRightlowerPtY2.Text);
             // 読み取り領域 ３
-            m_main.SendCommand("OCRAREA=3,"+ txtLeftupPtX3.Text.ToString() + "," + txtLeftupPtY3.Text.ToString() + "," + txtRightlowerPtX3.Text.ToString() + "," + txtRightlowerPtY3.Text.ToString());
+            m_main.SendCommand("OCRAREA=3,"+ txtLeftupPtX3.Text + "," + txtLeftupPtY3.Text + "," + txtRightlowerPtX3.Text + "," + txtRightlowerPtY3.Text);
             // 読み取り領域 ４
-            m_main.SendCommand("OCRAREA=4,"+ txtLeftupPtX4.Text.ToString() + "," + txtLeftupPtY4.Text.ToString() + "," + txtRightlowerPtX4.Text.ToString() + "," + txtRightlowerPtY4.Text.ToString());
+            m_main.SendCommand("OCRAREA=4,"+ txtLeftupPtX4.Text + "," + txtLeftupPtY4.Text + "," + txtRightlowerPtX4.Text + "," + txtRightlowerPtY4.Text);
 
             m_OCR2Deff = (string[,])m_Ocr2XmlStr.Clone();
 
@@ -1118,7 +1114,7 @@ namespace ViT
         /// </summary>
         public string[] GetAllParams()
         {
-            string[] allPrms = new string[1];
+            string[] allPrms;
 
             SetOCR1XmlParams();
 

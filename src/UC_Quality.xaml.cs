@@ -148,29 +148,29 @@ namespace ViT
         //数値に応じて各IDに６つのラジオボタン情報を渡す
         private void SetSixRadioes(string num, RadioButton rd0, RadioButton rd1, RadioButton rd2, RadioButton rd3, RadioButton rd4)
         {
-            rd0.IsChecked = (bool)false;
-            rd1.IsChecked = (bool)false;
-            rd2.IsChecked = (bool)false;
-            rd3.IsChecked = (bool)false;
-            rd4.IsChecked = (bool)false;
+            rd0.IsChecked = false;
+            rd1.IsChecked = false;
+            rd2.IsChecked = false;
+            rd3.IsChecked = false;
+            rd4.IsChecked = false;
             // Any value other than "0" to "4" leaves all five buttons unchecked and m_val
             // unchanged.
             switch (num)
             {
                 case "0":
-                    m_val = Int32.Parse(num); rd0.IsChecked = (bool)true;
+                    m_val = Int32.Parse(num); rd0.IsChecked = true;
                     break;
                 case "1":
-                    m_val = Int32.Parse(num); rd1.IsChecked = (bool)true;
+                    m_val = Int32.Parse(num); rd1.IsChecked = true;
                     break;
                 case "2":
-                    m_val = Int32.Parse(num); rd2.IsChecked = (bool)true;
+                    m_val = Int32.Parse(num); rd2.IsChecked = true;
                     break;
                 case "3":
-                    m_val = Int32.Parse(num); rd3.IsChecked = (bool)true;
+                    m_val = Int32.Parse(num); rd3.IsChecked = true;
                     break;
                 case "4":
-                    m_val = Int32.Parse(num); rd4.IsChecked = (bool)true;
+                    m_val = Int32.Parse(num); rd4.IsChecked = true;
                     break;
                 default:
                     break;

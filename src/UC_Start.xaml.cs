@@ -521,8 +521,7 @@ namespace ViT
         public void GetScnPrms()
         {
             string[] normalPrm = m_main.GetNormalPrms;
-            // The 43 slots are discarded, because PartionComma returns its own array.
-            string[] subStrs = new string[43];//コネクション処理通常処理文字数
+            string[] subStrs;
             //XMLファイル作成用文字列を初期化
             SetXmlStr();
 

@@ -60,7 +60,7 @@ namespace ViT
             // m_setupXmlStr[0..3] and the second to [4..7], the layout GetCtrlParams also writes
             // and Mars.VerifyXmlToXElement is given.
             string[] str = m_main.GetOcrPrms;
-            string[] tmp = new string[43];
+            string[] tmp;
             // For example "2,ABC" puts "2" in the type slot and "ABC" in the string slot for that
             // area.
             tmp = MyCommon.PartionComma(str[37], 2);
@@ -105,8 +105,7 @@ namespace ViT
         /// </summary>
         private void CanselPreset(int index)
         {
-            int tempID = index;
-            switch (tempID)
+            switch (index)
             {
                 case 1: rdReadArea1OFF.IsChecked = true;
                     break;
@@ -438,8 +437,7 @@ namespace ViT
         /// </summary>
         private void GetCtrlParams()
         {
-            int[] tmp = new int[4];
-            tmp = SetVeriType();
+            int[] tmp = SetVeriType();
             m_setupXmlStr[0] = tmp[0].ToString();
             m_setupXmlStr[1] = tmp[1].ToString();
             m_setupXmlStr[2] = tmp[2].ToString();

@@ -423,8 +423,7 @@ namespace ViT
             // shutter index, [7] GCV text.
             string[] normalPrms = m_main.GetNormalPrms;
             
-            string[] retStrs = new string[6];
-            retStrs = MyCommon.PartionComma(normalPrms[3],6);
+            string[] retStrs = MyCommon.PartionComma(normalPrms[3],6);
             sliderA.Value = Convert.ToInt32(retStrs[0]);
             sliderB.Value = Convert.ToInt32(retStrs[1]);
             sliderC.Value = Convert.ToInt32(retStrs[2]);
@@ -461,7 +460,7 @@ namespace ViT
 
             m_basicXmlStr[i++] = brightStr;       // 明るさ
             m_basicXmlStr[i++] = cmblightType.ToString();       // 照明点灯
-            m_basicXmlStr[i++] = ledOnOffStr.ToString();       // 個別点灯
+            m_basicXmlStr[i++] = ledOnOffStr;       // 個別点灯
             m_basicXmlStr[i++] = cmbShutt.SelectedItem.ToString();        // シャッター
             m_basicXmlStr[i++] = cmbGCV.SelectedItem.ToString();       // GCV
         }

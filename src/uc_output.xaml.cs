@@ -210,7 +210,7 @@ namespace ViT
 
         public int GetmaxSaveImgNum
         {
-            get { return Convert.ToInt32(m_maxSaveImgNum); }
+            get { return m_maxSaveImgNum; }
         }
 
         // 設定ウィンドウを閉じる前にこの関数を呼ぶ

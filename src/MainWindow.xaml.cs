@@ -60,10 +60,10 @@ namespace ViT
 
         private bool[] m_isMatches = new bool[4];
 
-        string[] m_ocrPrmItems = new string[20];
-        string[] m_normalPrmItems = new string[55];
-        string[] m_normalPrms = new string[20];
-        string[] m_ocrPrms = new string[55];
+        string[] m_ocrPrmItems = new string[Constants.Common.OCR_PARAMS_NUM];
+        string[] m_normalPrmItems = new string[Constants.Common.NORMAL_PARAMS_NUM];
+        string[] m_normalPrms = new string[Constants.Common.NORMAL_PARAMS_NUM];
+        string[] m_ocrPrms = new string[Constants.Common.OCR_PARAMS_NUM];
         string m_regularExpression = "";
 
         string[] m_no = { "" };
@@ -94,7 +94,7 @@ namespace ViT
         bool m_isViewCaseOfNG;
         int m_clientNumForSetup;
         bool m_continueMode;
-        private int m_packetSize = 1280;
+        private int m_packetSize = Constants.Common.RECEIVESIZE;
 
         private Thread m_t1;
         private Thread m_t2;
@@ -130,7 +130,7 @@ namespace ViT
         public class StateObject
         {
             // Size of receive buffer.
-            public const int BufferSize = 1280;
+            public const int BufferSize = Constants.Common.RECEIVESIZE;
             // Receive buffer.
             public Byte[] buffer = new Byte[BufferSize];
             // Received data string.
@@ -142,7 +142,7 @@ namespace ViT
         int m_clientNumForCommand;
         private String[] m_resultText = new string[10];
 
-        byte[] m_buffer = new byte[1280];
+        byte[] m_buffer = new byte[Constants.Common.RECEIVESIZE];
 
         private class TextFonts
         {
@@ -249,7 +249,7 @@ namespace ViT
                     {
                         if (m_clientNumForCommunication == m_clientNumForCommand)
                         {
-                            BeginReceiving(m_client[m_clientNumForCommand], 1280);
+                            BeginReceiving(m_client[m_clientNumForCommand], Constants.Common.RECEIVESIZE);
                             m_receiveDone.WaitOne();
                             m_receiveDone.Reset();
                             // Leaves the loop for good once the selected client is marked as
@@ -259,7 +259,7 @@ namespace ViT
                         }
                         else if (m_clientNumForCommunication == m_clientNumForImg)
                         {
-                            BeginReceiving(m_client[m_clientNumForImg], 1280);
+                            BeginReceiving(m_client[m_clientNumForImg], Constants.Common.RECEIVESIZE);
                             m_receiveImgDone.WaitOne();
                             m_receiveImgDone.Reset();
                             if (m_isDisconnect[m_clientNumForImg]) break;
@@ -914,11 +914,11 @@ namespace ViT
             int value = 0;
             if (tpye == CommunicationType.LAN)
             {
-                value = 1280;
+                value = Constants.Common.RECEIVESIZE;
             }
             else if (tpye == CommunicationType.USB || tpye == CommunicationType.RS_232C)
             {
-                value = 128;
+                value = Constants.Common.RECEIVESIZE_232C;
             }
             return value;
 

@@ -258,7 +258,7 @@ namespace ViT
                 // Drops every byte whose source index is a multiple of 1280, index 0 included, so
                 // one byte of each 1280-byte block is skipped. Copying stops once workImg is full,
                 // even if source has more data.
-                if (i % 1280 != 0)
+                if (i % Constants.Common.RECEIVESIZE != 0)
                 {
                     workImg[j] = sorce[i];
                     j++;
@@ -289,7 +289,7 @@ namespace ViT
             {
                 // 0番地からデータをコピーする
                 // 1副走査のデータ数は1280バイトなのでヘッダーを無視する
-                if (i % 1280 != 0)
+                if (i % Constants.Common.RECEIVESIZE != 0)
                 {
                     image[m] = b[i];
                     m++;

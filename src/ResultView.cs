@@ -195,7 +195,7 @@ namespace ViT
             // compared with the separator to decide whether a "BR" reply has fields to split.
             string str = tmp.Substring(2, 1);
 
-            code[0] = tmp.Substring(0, 2);
+            code[(int)ResultIndex.DECODE_SYMBOL] = tmp.Substring(0, 2);
 
             byte[] stringArray = System.Text.Encoding.ASCII.GetBytes(str);
 
@@ -203,21 +203,21 @@ namespace ViT
 
             // A plain "BR" reply is not split. code[0] stays "BR" and only the judge is still
             // derived.
-            if ("BR" != code[0] || (stringArray[0]) == sepVal)
+            if ("BR" != code[(int)ResultIndex.DECODE_SYMBOL] || (stringArray[0]) == sepVal)
             {
                 code = ConvertSeparates(data, separate, receivedSize);
                 //簡易検証ツールの検証結果の取得
-                code[5] = FoundStr(tmp, VERIFY_TAG, 2);
-                code[6] = FoundStr(tmp, GRADE_TAG1, 1);
+                code[(int)ResultIndex.VERIFICATION] = FoundStr(tmp, VERIFY_TAG, 2);
+                code[(int)ResultIndex.VALUATION] = FoundStr(tmp, GRADE_TAG1, 1);
                 // The ISO grade is preferred, with the AIM grade used only when the ISO tag is
                 // absent.
-                if (code[6] == "-")
+                if (code[(int)ResultIndex.VALUATION] == "-")
                 {
-                    code[6] = FoundStr(tmp, GRADE_TAG2, 1);
+                    code[(int)ResultIndex.VALUATION] = FoundStr(tmp, GRADE_TAG2, 1);
                 }
             }
 
-            code[7] = SetJudge(tmp,code);
+            code[(int)ResultIndex.JUDGE] = SetJudge(tmp,code);
 
             return code;
         }
@@ -232,7 +232,7 @@ namespace ViT
             ret = index.ToString();
 
             // This returns "-" when neither a verification nor a grade result was found.
-            if (results[5] == "-" && results[6] == "-")
+            if (results[(int)ResultIndex.VERIFICATION] == "-" && results[(int)ResultIndex.VALUATION] == "-")
             {//判定要素無
                 ret = "-";
                 return ret;

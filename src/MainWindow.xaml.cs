@@ -171,8 +171,8 @@ namespace ViT
             SetControls(false);
             m_normalPrms[0] = "0";
 
-            m_receiveImageState = "none";
-            m_readmode = "none";
+            m_receiveImageState = Constants.RcvImgState.NONE;
+            m_readmode = Constants.ReadModes.NONE;
             m_receiveState = Constants.ReceiveStates.TEXT;
 
 
@@ -216,13 +216,13 @@ namespace ViT
             lblConnectState.Foreground = Brushes.Blue;
             switch (mode)
             {
-                case "watch":
+                case Constants.ReadModes.WATCH:
                     lblConnectState.Content = "同期待ち中";
                     break;
-                case "continue":
+                case Constants.ReadModes.CONTINUE:
                     lblConnectState.Content = "連続読取中";
                     break;
-                case "single":
+                case Constants.ReadModes.SINGLE:
                     lblConnectState.Content = "読取中";
                     break;
                 default:
@@ -338,7 +338,7 @@ namespace ViT
             m_receiveState = Constants.ReceiveStates.Responce;
             m_response = "";
             m_responceText = "ACK," + data;
-            SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
+            SendStringTCP(m_objStm, Constants.Common.HEAD, data, Constants.Common.TERM, Constants.Common.CHARACER_TYPE);
             m_responceDone.WaitOne(1500);
             m_responceDone.Reset();
             m_receiveState = m_preReceiveState;
@@ -354,7 +354,7 @@ namespace ViT
             m_preReceiveState = m_receiveState;
             m_receiveState = Constants.ReceiveStates.Responce;
             m_responceText = veri;
-            SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
+            SendStringTCP(m_objStm, Constants.Common.HEAD, data, Constants.Common.TERM, Constants.Common.CHARACER_TYPE);
             m_responceDone.WaitOne(1500);
             m_responceDone.Reset();
             m_receiveState = m_preReceiveState;
@@ -368,7 +368,7 @@ namespace ViT
         public bool SendPreset(string data)
         {
             m_isCorrectResponce = false;
-            SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
+            SendStringTCP(m_objStm, Constants.Common.HEAD, data, Constants.Common.TERM, Constants.Common.CHARACER_TYPE);
             m_responceDone.WaitOne(1500);
             m_responceDone.Reset();
 
@@ -385,7 +385,7 @@ namespace ViT
             m_preReceiveState = m_receiveState;
             m_receiveState = Constants.ReceiveStates.SETUP; //ステータス取得コマンド
             m_responceText = endStr;
-            SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
+            SendStringTCP(m_objStm, Constants.Common.HEAD, data, Constants.Common.TERM, Constants.Common.CHARACER_TYPE);
             m_responceDone.WaitOne(1500);
             m_responceDone.Reset();
             m_receiveState = m_preReceiveState;
@@ -405,7 +405,7 @@ namespace ViT
             m_preReceiveState = m_receiveState;
             m_receiveState = Constants.ReceiveStates.SETUP;
             m_responceText = endStr;
-            SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
+            SendStringTCP(m_objStm, Constants.Common.HEAD, data, Constants.Common.TERM, Constants.Common.CHARACER_TYPE);
             m_responceDone.WaitOne(1500);
             m_responceDone.Reset();
             m_receiveState = m_preReceiveState;
@@ -852,7 +852,7 @@ namespace ViT
         public void SendSync()
         {
             if (m_receiveImageState != Constants.RcvImgState.NONE) return;
-            SendStringTCP(m_objStm, "", "g", "0D", "shift-jis");
+            SendStringTCP(m_objStm, Constants.Common.HEAD, "g", Constants.Common.TERM, Constants.Common.CHARACER_TYPE);
         }
         /// <summary>
         /// Returns false without sending anything while an image transfer is in progress.
@@ -860,7 +860,7 @@ namespace ViT
         public bool SendText(string data)
         {
             if (m_receiveImageState != Constants.RcvImgState.NONE) return false;
-            SendStringTCP(m_objStm, "", data, "0D", "shift-jis");
+            SendStringTCP(m_objStm, Constants.Common.HEAD, data, Constants.Common.TERM, Constants.Common.CHARACER_TYPE);
             return true;
         }
         /// <summary>
@@ -1975,7 +1975,7 @@ namespace ViT
         {
             if (mode != Constants.ReadModes.WATCH)
             {
-                SendStringTCP(m_objStm, "", "g", "0D", "shift-jis");
+                SendStringTCP(m_objStm, Constants.Common.HEAD, "g", Constants.Common.TERM, Constants.Common.CHARACER_TYPE);
             }
             GetSetReceiveState = Constants.ReceiveStates.OCRRESULT;
             m_readmode = mode;

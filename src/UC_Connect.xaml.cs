@@ -65,7 +65,7 @@ namespace ViT
         {
             // Disconnecting is refused while an image is being received, to avoid cutting the
             // transfer midway.
-            if (m_main.GetSetReceiveState == "image")
+            if (m_main.GetSetReceiveState == Constants.ReceiveStates.IMAGE)
             {
                 MessageBox.Show("画像受信中のため切断出来ません。", "警告", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
@@ -153,7 +153,7 @@ namespace ViT
             if (m_main.ActDisconnection())
             {
                 SetDisconnectState();
-                m_main.GetSetReadMode = "none";
+                m_main.GetSetReadMode = Constants.ReadModes.NONE;
             }
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }
@@ -325,7 +325,7 @@ namespace ViT
             {
                 if (StartConnection())
                 {
-                    m_main.GetSetReceiveState = "setup";
+                    m_main.GetSetReceiveState = Constants.ReceiveStates.SETUP;
                     m_main.GetScnrAllPrms();
                     if (m_main.SendIniParamSetup(true))
                     {
@@ -345,8 +345,8 @@ namespace ViT
         private void SendCommands(string contents)
         {
             NetworkStream networkStream = m_main.GetTcp;
-            m_main.GetSetReceiveState = "setup";
-            m_main.SendStringTCP(networkStream, HEAD, contents, TERM, "shift-jis");
+            m_main.GetSetReceiveState = Constants.ReceiveStates.SETUP;
+            m_main.SendStringTCP(networkStream, HEAD, contents, TERM, Constants.Common.CHARACER_TYPE);
             Console.WriteLine(contents);
         }
 
@@ -394,7 +394,7 @@ namespace ViT
         }
         private void SetConnectionBtns()
         {
-            if (m_main.GetSetReadMode != "none")
+            if (m_main.GetSetReadMode != Constants.ReadModes.NONE)
             {
                 return;
             }

@@ -978,7 +978,7 @@ namespace ViT
         /// <param name="e">クリックイベント</param>
         private void btnGetParams_Click(object sender, RoutedEventArgs e)
         {
-            m_main.GetSetReceiveState = "ocrParams";
+            m_main.GetSetReceiveState = Constants.ReceiveStates.OCRPARAMS;
 
             m_main.SendText("?OCR1");
         }
@@ -1606,7 +1606,7 @@ namespace ViT
 
 
             // In continuous read mode, sending is disabled.
-            if (m_main.GetSetReadMode == "continue")
+            if (m_main.GetSetReadMode == Constants.ReadModes.CONTINUE)
             {
                 btnOK.IsEnabled = false;
             }

@@ -231,7 +231,7 @@ namespace ViT
         {
             btnOK.IsEnabled = true;
             // OK is disabled in continue mode. This is checked only when the control loads.
-            if (m_main.GetSetReadMode == "continue")
+            if (m_main.GetSetReadMode == Constants.ReadModes.CONTINUE)
             {
                 btnOK.IsEnabled = false;
             }

@@ -119,11 +119,11 @@ namespace ViT
                     break;
                 case 1:
                     GetProductList();
-                    ReadAction("continue");
+                    ReadAction(Constants.ReadModes.CONTINUE);
                     break;
                 case 2:
                     GetProductList();
-                    ReadAction("watch");
+                    ReadAction(Constants.ReadModes.WATCH);
                     break;
             }
 
@@ -220,7 +220,7 @@ namespace ViT
         {
             // Pressing a mode button while idle starts that mode once the pre-read checks pass.
             // Pressing it while a read is running stops it instead.
-            if (m_main.GetSetReadMode == "none" && mode != "none")
+            if (m_main.GetSetReadMode == Constants.ReadModes.NONE && mode != Constants.ReadModes.NONE)
             {
                 if (!m_main.CheckuCOMFROM() || !m_main.CheckDictionary() || !CheckPreRead(mode))
                 {
@@ -229,27 +229,27 @@ namespace ViT
                 m_main.GetReadAreas();
                 ModeProcess(mode);
             }
-            else if (m_main.GetSetReadMode != "none" && mode != "none")
+            else if (m_main.GetSetReadMode != Constants.ReadModes.NONE && mode != Constants.ReadModes.NONE)
             {
                 // Only an external-sync stop with no image being received resets at once. Every
                 // other stop only sets "wait" and leaves the actual reset to the main window.
-                if (mode == "watch" && m_main.GetRcvImgState == "none")
+                if (mode == Constants.ReadModes.WATCH && m_main.GetRcvImgState == Constants.RcvImgState.NONE)
                 {
-                    ModeProcess("none");
+                    ModeProcess(Constants.ReadModes.NONE);
                 }
                 else
                 {
-                    m_main.GetSetReadMode = "wait";
+                    m_main.GetSetReadMode = Constants.ReadModes.WAITTING;
                 }
             }
-            else if (m_main.GetSetReadMode == "wait" && mode != "none")
+            else if (m_main.GetSetReadMode == Constants.ReadModes.WAITTING && mode != Constants.ReadModes.NONE)
             {
                 //modeそのまま
                 return;
             }
-            else if (m_main.GetSetReadMode == "none" && mode == "none")
+            else if (m_main.GetSetReadMode == Constants.ReadModes.NONE && mode == Constants.ReadModes.NONE)
             {
-                ModeProcess("none");
+                ModeProcess(Constants.ReadModes.NONE);
             }
         }
 
@@ -261,7 +261,7 @@ namespace ViT
             m_main.UpdataCurrentModeView(mode);
             switch (mode)
             {
-                case "single":
+                case Constants.ReadModes.SINGLE:
                     m_main.CheckTestmode(m_isTestmode);
                     btnContinue.Content = "連続読取";
                     btnWatch.Content = "外部同期";
@@ -271,7 +271,7 @@ namespace ViT
                     m_main.ChangeExpenderEnable(false);
 
                     break;
-                case "continue":
+                case Constants.ReadModes.CONTINUE:
                     m_main.CheckTestmode(m_isTestmode);
                     btnContinue.Content = "連続読取中";
                     btnRead.IsEnabled = false;
@@ -279,7 +279,7 @@ namespace ViT
                     btnContinue.IsEnabled = true;
                     checkTestMode.IsEnabled = false;
                     break;
-                case "watch":
+                case Constants.ReadModes.WATCH:
                     m_main.CheckTestmode(m_isTestmode);
                     btnWatch.Content = "同期待ち中";
                     btnRead.IsEnabled = false;
@@ -289,8 +289,8 @@ namespace ViT
                     break;
                 default:
                     m_main.CheckTestmode(false);
-                    m_main.GetSetReceiveState = "none";
-                    m_main.GetSetReadMode = "none";
+                    m_main.GetSetReceiveState = Constants.ReceiveStates.NONE;
+                    m_main.GetSetReadMode = Constants.ReadModes.NONE;
                     btnContinue.Content = "連続読取";
                     btnWatch.Content = "外部同期";
                     cmbSeparate.IsEnabled = true;
@@ -375,14 +375,14 @@ namespace ViT
         private void btnRead_Click(object sender, RoutedEventArgs e)
         {
             GetProductList();
-            ReadAction("single");
+            ReadAction(Constants.ReadModes.SINGLE);
 
         }
 
         private void btnContinue_Click(object sender, RoutedEventArgs e)
         {
             GetProductList();
-            ReadAction("continue");
+            ReadAction(Constants.ReadModes.CONTINUE);
 
         }
 
@@ -390,7 +390,7 @@ namespace ViT
         {
 
             GetProductList();
-            ReadAction("watch");
+            ReadAction(Constants.ReadModes.WATCH);
 
         }
 
@@ -399,7 +399,7 @@ namespace ViT
         private bool CheckPreRead(string mode)
         {
             //通常動作の場合のみ
-            if (cmbSeparate.SelectedIndex == 0 && mode != "none")
+            if (cmbSeparate.SelectedIndex == 0 && mode != Constants.ReadModes.NONE)
             {
                 MessageBoxResult result = MessageBox.Show("セパレータがなしに設定されています。\n" + "読取結果を正しく表示出来ませんが、読み取りを続行しますか？", "確認", MessageBoxButton.OKCancel, MessageBoxImage.Warning);
                 if (result == MessageBoxResult.Cancel)
@@ -408,9 +408,9 @@ namespace ViT
                 }
             }
 
-            if (mode != "none")
+            if (mode != Constants.ReadModes.NONE)
             {
-                m_main.GetSetReadMode = "none";
+                m_main.GetSetReadMode = Constants.ReadModes.NONE;
                 m_main.SendCommand("SEPA=" + cmbSeparate.SelectedIndex);
             }
             return true;

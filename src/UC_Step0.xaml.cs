@@ -27,7 +27,7 @@ namespace ViT
         private void imgNext_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             string str = m_main.GetSetReadMode;
-            m_main.GetSetReadMode = "none";
+            m_main.GetSetReadMode = Constants.ReadModes.NONE;
             string ret = m_main.SendCommand("OCRSYMBOL=1");
             m_main.GetSetReadMode = str;
             // The device reply is only written to the console; a failed reply does not stop the

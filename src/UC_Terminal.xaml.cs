@@ -30,7 +30,7 @@ namespace ViT
         {
             NetworkStream networkStream = m_main.GetTcp;
             m_main.SetClientNumForCommand = 0; 
-            m_main.GetSetReceiveState = "text";
+            m_main.GetSetReceiveState = Constants.ReceiveStates.TEXT;
             m_main.SendStringTCP(networkStream, HEAD, txt_command.Text, TERM, CHARACER_TYPE);
             Console.WriteLine(txt_command.Text); 
         }
@@ -46,7 +46,7 @@ namespace ViT
         {
             // Sending is allowed only while idle or watching, so typed commands never interleave
             // with continuous reading.
-            if (m_main.GetSetReadMode == "none" || m_main.GetSetReadMode == "watch")
+            if (m_main.GetSetReadMode == Constants.ReadModes.NONE || m_main.GetSetReadMode == Constants.ReadModes.WATCH)
             {
                 if (!WarnigCmds(txt_command.Text))
                 {
@@ -108,7 +108,7 @@ namespace ViT
             txt_command.IsEnabled = true;
             // Input stays disabled during continuous reading or when no socket exists, so the user
             // cannot send into a busy or missing connection.
-            if (m_main.GetSetReadMode == "continue" ||  m_main.GetClient == null )
+            if (m_main.GetSetReadMode == Constants.ReadModes.CONTINUE ||  m_main.GetClient == null )
             {
                 btnSend.IsEnabled = false;
                 txt_command.IsEnabled = false;

@@ -338,7 +338,7 @@ namespace ViT
                 string logFile = m_main.GetUC.GetUCStart.GetFileName;
                 if (logFile == null || WriteText.CreateFile(logFile, false, "ログファイル"))
                 {
-                    m_main.GetSetReceiveState = "ocrresult";
+                    m_main.GetSetReceiveState = Constants.ReceiveStates.OCRRESULT;
                     m_main.ChangeExpenderEnable(true);
                     ChangeNormalPresetMode();
                     btnStart.Content = "現物登録";
@@ -387,7 +387,7 @@ namespace ViT
             // The read mode is set to "none" while the commands go out and restored afterwards, so
             // the current mode is kept across the send.
             string preReadmode = m_main.GetSetReadMode;
-            m_main.GetSetReadMode = "none";
+            m_main.GetSetReadMode = Constants.ReadModes.NONE;
             for (int i = 0; i < 4; i++)
             {
                 if (m_veriType[i] == 2 && m_preset[i].Length == 0)
@@ -476,7 +476,7 @@ namespace ViT
             btnOK.IsEnabled = true;
             btnStart.IsEnabled = true;
             // In "continue" mode both buttons stay disabled while the panel is shown.
-            if (m_main.GetSetReadMode == "continue")
+            if (m_main.GetSetReadMode == Constants.ReadModes.CONTINUE)
             {
                 btnOK.IsEnabled = false;
                 btnStart.IsEnabled = false;
@@ -503,7 +503,7 @@ namespace ViT
             ChangeNormalPresetMode();
             m_main.ChangeExpenderEnable(true);
             btnStart.Content = "現物入力";
-            m_main.GetSetReceiveState = "ocrresult";
+            m_main.GetSetReceiveState = Constants.ReceiveStates.OCRRESULT;
             lblWarining.Visibility = Visibility.Hidden;
         }
         /// <summary>
@@ -523,25 +523,25 @@ namespace ViT
             m_main.SendCommand("SEPA=" + m_main.GetSetSeparate);
             // In watch mode the outputs are cleared with the mode set to "none", then watch mode
             // is restored and the panel waits for a read result in the "Preset" state.
-            if (m_main.GetSetReadMode == "watch")
+            if (m_main.GetSetReadMode == Constants.ReadModes.WATCH)
             {
                 btnStart.Content = "キャンセル";
-                m_main.GetSetReadMode = "none";
+                m_main.GetSetReadMode = Constants.ReadModes.NONE;
                 m_main.SendCommand("DOUT1=0");
                 m_main.SendCommand("DOUT2=0");
                 m_main.SendCommand("DOUT3=0");
-                m_main.GetSetReadMode = "watch";
-                m_main.GetSetReceiveState = "Preset";
+                m_main.GetSetReadMode = Constants.ReadModes.WATCH;
+                m_main.GetSetReceiveState = Constants.ReceiveStates.PRESET;
                 return;
             }
             // In "none" mode the sample is requested at once, the normal outputs are restored and
             // the result text is copied into the boxes.
-            if (m_main.GetSetReadMode == "none")
+            if (m_main.GetSetReadMode == Constants.ReadModes.NONE)
             {
                 m_main.SendCommand("DOUT1=0");
                 m_main.SendCommand("DOUT2=0");
                 m_main.SendCommand("DOUT3=0");
-                m_main.GetSetReceiveState = "Preset";
+                m_main.GetSetReceiveState = Constants.ReceiveStates.PRESET;
                 m_main.SendPreset("g");
                 ChangeNormalPresetMode();
                 m_main.ChangeExpenderEnable(true);
@@ -572,7 +572,7 @@ namespace ViT
             string[] strDOUT = m_main.GetNormalPrms;
             string[] outPort = new string[3];
             string prevStr = m_main.GetSetReadMode;
-            m_main.GetSetReadMode = "none";
+            m_main.GetSetReadMode = Constants.ReadModes.NONE;
             outPort[0] = strDOUT[11];
             outPort[1] = strDOUT[12];
             outPort[2] = strDOUT[13];

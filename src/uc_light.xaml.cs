@@ -604,7 +604,7 @@ namespace ViT
         {
             btnOK.IsEnabled = true;           
             // In "continue" read mode, sending is disabled.
-            if(m_main.GetSetReadMode=="continue")
+            if(m_main.GetSetReadMode==Constants.ReadModes.CONTINUE)
             {
                 btnOK.IsEnabled = false;
             }

@@ -467,7 +467,7 @@ namespace ViT
         private void ucOutput_Loaded(object sender, RoutedEventArgs e)
         {
             // Any mode other than "none" counts as reading mode and locks the log settings.
-            if (m_main.GetSetReadMode == "none")       // 読み込みモードではない場合
+            if (m_main.GetSetReadMode == Constants.ReadModes.NONE)       // 読み込みモードではない場合
             {
                 grpLog.IsEnabled = true;
             }

@@ -25,7 +25,7 @@ namespace ViT
             m_main = main;
 
             // At construction the XAML default (rdE checked) gives 0.
-            m_val = GetSixRadioes(rdE, rdD, rdC, rdB, rdA);
+            m_val = GetFiveRadioes(rdE, rdD, rdC, rdB, rdA);
 
             GetCtrlParams();
         }
@@ -70,7 +70,7 @@ namespace ViT
             //品質判定閾値
             string txt = "PQOKTH=";
             // rdE maps to 0 and rdA to 4. For example, with B checked the command is "PQOKTH=3".
-            m_val = GetSixRadioes(rdE, rdD, rdC, rdB, rdA);
+            m_val = GetFiveRadioes(rdE, rdD, rdC, rdB, rdA);
             txt = txt + m_val;
 
             m_main.SendCommand(txt);
@@ -107,12 +107,12 @@ namespace ViT
         {
             int variation = 0;
 
-            variation = GetSixRadioes(rdE, rdD, rdC, rdB, rdA);
+            variation = GetFiveRadioes(rdE, rdD, rdC, rdB, rdA);
 
             return variation;
         }
-        //各IDの６つのラジオボタン情報を数値に変換して渡す
-        private int GetSixRadioes(RadioButton rd0, RadioButton rd1, RadioButton rd2,
+        //各IDの５つのラジオボタン情報を数値に変換して渡す
+        private int GetFiveRadioes(RadioButton rd0, RadioButton rd1, RadioButton rd2,
                                   RadioButton rd3, RadioButton rd4)
         {
             // The first checked button in argument order wins. If none is checked the result is 0,
@@ -145,8 +145,8 @@ namespace ViT
             return result;
         }
 
-        //数値に応じて各IDに６つのラジオボタン情報を渡す
-        private void SetSixRadioes(string num, RadioButton rd0, RadioButton rd1, RadioButton rd2, RadioButton rd3, RadioButton rd4)
+        //数値に応じて各IDに５つのラジオボタン情報を渡す
+        private void SetFiveRadioes(string num, RadioButton rd0, RadioButton rd1, RadioButton rd2, RadioButton rd3, RadioButton rd4)
         {
             rd0.IsChecked = false;
             rd1.IsChecked = false;
@@ -206,7 +206,7 @@ namespace ViT
             {
                 //現Xmlファイルへの対応
 
-                SetSixRadioes(inputXel.Element("ValuationThreshold").Value,
+                SetFiveRadioes(inputXel.Element("ValuationThreshold").Value,
                                rdE, rdD, rdC, rdB, rdA);
 
                 rdEnabled.IsChecked = MyConversion.StrToBool(inputXel.Element("ValuationEnabled").Value, false);
@@ -218,7 +218,7 @@ namespace ViT
             // one wins.
             foreach (var addXel in AddXmlEl)
             {
-                SetSixRadioes(addXel.Element("ValuationThreshold").Value,
+                SetFiveRadioes(addXel.Element("ValuationThreshold").Value,
                                rdE, rdD, rdC, rdB, rdA);
 
                 rdEnabled.IsChecked = MyConversion.StrToBool(addXel.Element("ValuationEnabled").Value, false);

@@ -909,14 +909,14 @@ namespace ViT
         /// <summary>
         /// Unknown interface types give 0.
         /// </summary>
-        int SetReadImgSize(string tpye)
+        int SetReadImgSize(string type)
         {
             int value = 0;
-            if (tpye == CommunicationType.LAN)
+            if (type == CommunicationType.LAN)
             {
                 value = Constants.Common.RECEIVESIZE;
             }
-            else if (tpye == CommunicationType.USB || tpye == CommunicationType.RS_232C)
+            else if (type == CommunicationType.USB || type == CommunicationType.RS_232C)
             {
                 value = Constants.Common.RECEIVESIZE_232C;
             }

@@ -1291,13 +1291,10 @@ namespace ViT
                 {
                     System.IO.Directory.CreateDirectory(filePath);
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    StringReader sr = new StringReader(e.ToString());
                     MessageBox.Show("下記のフォルダの作成に失敗しました。自動画像保存の保存先を変更して下さい。\n"
                         + filePath, "確認", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    sr.Dispose();
-                    sr.Close();
                     return;
                 }
             }

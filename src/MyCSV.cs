@@ -61,14 +61,9 @@ namespace ViT
                     }
                 }
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                using (StringReader reader = new StringReader(ex.ToString()))
-                {
-                    System.Windows.MessageBox.Show("下記のファイルを参照できませんでした。" + filetype + "の保存場所を変更してください。\n" + filePath, "確認", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    reader.Dispose();
-                    reader.Close();
-                }
+                System.Windows.MessageBox.Show("下記のファイルを参照できませんでした。" + filetype + "の保存場所を変更してください。\n" + filePath, "確認", MessageBoxButton.OK, MessageBoxImage.Warning);
 
                 return false;
             }

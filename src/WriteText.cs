@@ -185,11 +185,8 @@ namespace ViT
                         fs.Write(contents, 0, contents.Length);
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    using (StringReader reader = new StringReader(ex.ToString()))
-                    { }
-
                     return false;
                 }
             }

@@ -129,16 +129,11 @@ namespace ViT
             int Loop = 0;
             int byte_len = 0;
             int i, j;
-            //送信コマンドのサイズがわからないので初期化
-            byte[] commandbyte = new byte[command.Length / 2];
-            //ヘッダーのサイズは決まっているので初期化
-            byte[] headbyte = new byte[head.Length / 2];
-            //ターミネータのサイズは決まっているので初期化
-            byte[] termbyte = new byte[term.Length / 2];
+            byte[] commandbyte;
 
             //バイトに変換してから文字列に変換し結合
-            headbyte = StringToBinary(head, "hex");
-            termbyte = StringToBinary(term, "hex");
+            byte[] headbyte = StringToBinary(head, "hex");
+            byte[] termbyte = StringToBinary(term, "hex");
 
             // Only these two encodings send the command as text; any other type treats the command
             // as hex pairs.
